@@ -191,7 +191,7 @@ namespace TFG_señales
 		{
 			ChartArea chartArea = new ChartArea();
 			Legend legend = new Legend();
-			Series series = new Series();
+			System.Windows.Forms.DataVisualization.Charting.Series series = new System.Windows.Forms.DataVisualization.Charting.Series();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Formulario));
 			this.GrafTrayectoria = new System.Windows.Forms.DataVisualization.Charting.Chart();
 			this.panelSideMenu = new System.Windows.Forms.Panel();
