@@ -34,7 +34,7 @@ namespace TFG_señales
            var consulta1 = from consul in bd.TerapiaBM 
                            where consul.IdTerapia == nT 
                            select consul.TipoTerapia;
-            var consulta2 = consulta.Distinct();
+            var consulta2 = consulta.Distinct().OrderBy(consul => consul.IdMuestra);
             var List = consulta2.ToList();
             // Last() throws when the session has no TerapiaBM row. The cast to int also throws
             // when the stored type is null.
@@ -151,7 +151,7 @@ namespace TFG_señales
                            orderby consul.IdMuestra ascending
                            select consul;
 
-            var consulta2 = consulta.Distinct();
+            var consulta2 = consulta.Distinct().OrderBy(consul => consul.IdMuestra);
             var List = consulta2.ToList();
 
             var consulta1 = from consul in bd.TerapiaBM
@@ -264,7 +264,7 @@ namespace TFG_señales
                            where consul.IdTerapia == nT 
                            orderby consul.IdMuestra ascending
                            select consul;
-            var consulta2 = consulta.Distinct();
+            var consulta2 = consulta.Distinct().OrderBy(consul => consul.IdMuestra);
             var List = consulta2.ToList();
 
             var consulta1 = from consul in bd.TerapiaBM
@@ -369,7 +369,7 @@ namespace TFG_señales
                            where consul.IdTerapia == nT
                            orderby consul.IdMuestra ascending
                            select consul;
-            var consulta2 = consulta.Distinct();
+            var consulta2 = consulta.Distinct().OrderBy(consul => consul.IdMuestra);
             var List = consulta2.ToList();
 
             var consulta1 = from consul in bd.TerapiaBM
@@ -525,7 +525,7 @@ namespace TFG_señales
                            where consul.IdTerapia == nT
                            orderby consul.IdMuestra ascending
                            select consul;
-            var consulta2 = consulta.Distinct();
+            var consulta2 = consulta.Distinct().OrderBy(consul => consul.IdMuestra);
             var List = consulta2.ToList();
 
             var consulta1 = from consul in bd.TerapiaBM
