@@ -251,7 +251,7 @@ namespace Evolucion
 						// seriesOrdenadas. Both lists hold the same elements.
 						mediaMedias = sumaMedias / (float)seriesOrdenadas.Count();
 						// Font style 4 is underline in iTextSharp.
-						Chunk resumen = new Chunk(" Media: " + mediaMedias, FontFactory.GetFont("ARIAL", 12f, 4, BaseColor.BLUE));
+						Chunk resumen = new Chunk(" Media: " + mediaMedias, FontFactory.GetFont("ARIAL", 12f, 4, BaseColor.Blue));
 						Paragraph parrafoResumen = new Paragraph(resumen);
 						parrafoResumen.Alignment = 1;
 						Informe.Add(parrafoResumen);
@@ -281,7 +281,7 @@ namespace Evolucion
 						Informe.Add(new Paragraph(" "));
 						Informe.Add(tablaDesviacion);
 						mediaDesviaciones = sumaDesviaciones / (float)seriesOrdenadas.Count();
-						resumen = new Chunk(" Media de desviación: " + mediaDesviaciones, FontFactory.GetFont("ARIAL", 12f, 4, BaseColor.BLUE));
+						resumen = new Chunk(" Media de desviación: " + mediaDesviaciones, FontFactory.GetFont("ARIAL", 12f, 4, BaseColor.Blue));
 						parrafoResumen = new Paragraph(resumen);
 						parrafoResumen.Alignment = 1;
 						Informe.Add(parrafoResumen);

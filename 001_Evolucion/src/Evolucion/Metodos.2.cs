@@ -288,7 +288,7 @@ namespace Evolucion
                         // Plain mean of the per-session percentages. Every session counts equally
                         // no matter how many samples it had.
                         MediaErrorX = SumaErrorTotalX/Datos.Count();
-                        iTextSharp.text.Chunk chunk = new iTextSharp.text.Chunk(" Media de Error en X: " + MediaErrorX, iTextSharp.text.FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.BLUE));
+                        iTextSharp.text.Chunk chunk = new iTextSharp.text.Chunk(" Media de Error en X: " + MediaErrorX, iTextSharp.text.FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.Blue));
                         iTextSharp.text.Paragraph Texto = new iTextSharp.text.Paragraph(chunk);
                         Texto.Alignment = iTextSharp.text.Element.ALIGN_CENTER;
                         Informe.Add(Texto);
@@ -328,7 +328,7 @@ namespace Evolucion
                         Informe.Add(new iTextSharp.text.Paragraph(" "));
                         Informe.Add(tablaMedidasY);
                         MediaErrorY = SumaErrorTotalY / Datos.Count();
-                        chunk = new iTextSharp.text.Chunk(" Media de Error en Y: " + MediaErrorY, iTextSharp.text.FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.BLUE));
+                        chunk = new iTextSharp.text.Chunk(" Media de Error en Y: " + MediaErrorY, iTextSharp.text.FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.Blue));
                         Texto = new iTextSharp.text.Paragraph(chunk);
                         Texto.Alignment = iTextSharp.text.Element.ALIGN_CENTER;
                         Informe.Add(Texto);

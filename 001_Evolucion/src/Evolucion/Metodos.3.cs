@@ -191,7 +191,7 @@ namespace Evolucion
                     // once, whatever its sample count. Lista is known to be non-empty here, so the
                     // division is never by zero.
                     media2 = MediaTotalMedidas / (Lista.Count());
-                    Chunk chungo = new Chunk("Velocidad media: " + media2, FontFactory.GetFont("ARIAL", 12, Font.UNDERLINE, iTextSharp.text.BaseColor.BLUE));
+                    Chunk chungo = new Chunk("Velocidad media: " + media2, FontFactory.GetFont("ARIAL", 12, Font.UNDERLINE, iTextSharp.text.BaseColor.Blue));
                     Paragraph parrafo = new Paragraph(chungo);
                     parrafo.Alignment = Element.ALIGN_CENTER;
                     Informe.Add(parrafo);

@@ -317,7 +317,7 @@ namespace Evolucion
                         // series is non-empty here, so the mean never divides by zero.
                         media = suma / series.Count();
                         Chunk TipodeTerapia2 = new iTextSharp.text.Chunk(" Media del tiempo de reacción: " + media, FontFactory.GetFont("ARIAL",
-                         12, 4, BaseColor.BLUE));
+                         12, 4, BaseColor.Blue));
                         Paragraph PTipoDeTerapia2 = new Paragraph(TipodeTerapia2);
                         PTipoDeTerapia2.Alignment = Element.ALIGN_CENTER;
                         Informe.Add(PTipoDeTerapia2);

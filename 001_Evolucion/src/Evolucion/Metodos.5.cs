@@ -318,7 +318,7 @@ namespace Evolucion
                         // 3 = 2.
                         media = sumTrayectoria / ((float)ListaSeries.Count());
                         Chunk ChunkMediaGrafico = new Chunk(" Media del Número de temblores: " + media,
-                        FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, BaseColor.BLUE));
+                        FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, BaseColor.Blue));
                         Paragraph ParagMediaGrafico = new Paragraph(ChunkMediaGrafico);
                         ParagMediaGrafico.Alignment = 1;
                         Informe.Add(ParagMediaGrafico);

@@ -316,7 +316,7 @@ namespace Evolucion
                         // The divisor is never zero, because this block only runs when the list
                         // has items.
                         mediax = contador2x / listSeriesDireccional.Count();
-                        Chunk p1C = new Chunk(" Media de la simetría direccional X: " + mediax, FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, BaseColor.BLUE));
+                        Chunk p1C = new Chunk(" Media de la simetría direccional X: " + mediax, FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, BaseColor.Blue));
                         Paragraph parrafop1C = new Paragraph(p1C);
                         parrafop1C.Alignment = Element.ALIGN_CENTER;
                         Informe.Add(parrafop1C);
@@ -356,7 +356,7 @@ namespace Evolucion
 
 
                         mediay = contador2y /listSeriesDireccional.Count();
-                        Chunk p1D = new Chunk(" Media de la simetría direccional Y: " + mediay, FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, BaseColor.BLUE));
+                        Chunk p1D = new Chunk(" Media de la simetría direccional Y: " + mediay, FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, BaseColor.Blue));
                         Paragraph parrafop1D = new Paragraph(p1D);
                         parrafop1D.Alignment = Element.ALIGN_CENTER;
                         Informe.Add(parrafop1D);

@@ -437,7 +437,7 @@ namespace Evolucion
                         // list is not empty.
                         mediaMagnitud = totalMagnitud / ListaSimetriaCompleta.Count();
 
-                        iTextSharp.text.Chunk ChunkMdErrAngular = new iTextSharp.text.Chunk(" Media de la simetría de la velocidad: " + mediaMagnitud, iTextSharp.text.FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, BaseColor.BLUE));
+                        iTextSharp.text.Chunk ChunkMdErrAngular = new iTextSharp.text.Chunk(" Media de la simetría de la velocidad: " + mediaMagnitud, iTextSharp.text.FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, BaseColor.Blue));
 
 
                         iTextSharp.text.Paragraph paragraphSimilitud = new iTextSharp.text.Paragraph(ChunkMdErrAngular);
@@ -475,7 +475,7 @@ namespace Evolucion
 
                         mediaAngulo = totalangulo / ListaSimetriaCompleta.Count();
 
-                        ChunkMdErrAngular = new iTextSharp.text.Chunk(" Media de la simetría del ángulo: " + mediaAngulo, iTextSharp.text.FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, BaseColor.BLUE));
+                        ChunkMdErrAngular = new iTextSharp.text.Chunk(" Media de la simetría del ángulo: " + mediaAngulo, iTextSharp.text.FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, BaseColor.Blue));
 
 
                         paragraphSimilitud = new iTextSharp.text.Paragraph(ChunkMdErrAngular);

@@ -15,7 +15,7 @@ namespace Evolucion
     /// of therapy ids, and can also append the explanation, summary tables and chart image to the
     /// PDF report.
     /// </summary>
-    public static class Metodos
+    public static partial class Metodos
     {
         /// <summary>
         /// GenerarGrafico only controls the PDF output; the chart is filled whenever at least one
@@ -339,7 +339,7 @@ namespace Evolucion
                         Informe.Add(tablaX);
                         // Count is at least 1 here because the chart branch requires one session.
                         mediaX = totalmediax / Trayectorias.Count();
-                        Chunk Informe1 = new Chunk(" Media de evolución en X: " + mediaX, FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, BaseColor.BLUE));
+                        Chunk Informe1 = new Chunk(" Media de evolución en X: " + mediaX, FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, BaseColor.Blue));
                         Paragraph pInforme1 = new Paragraph(Informe1);
                         pInforme1.Alignment = Element.ALIGN_CENTER;
                         Informe.Add(pInforme1);
@@ -372,7 +372,7 @@ namespace Evolucion
                         Informe.Add(new Paragraph(" "));
                         Informe.Add(tablaY);
                         mediaY = totalmediay / Trayectorias.Count();
-                        Informe1 = new Chunk(" Media de evolución en Y: " + mediaY, FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, BaseColor.BLUE));
+                        Informe1 = new Chunk(" Media de evolución en Y: " + mediaY, FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, BaseColor.Blue));
                         pInforme1 = new Paragraph(Informe1);
                         pInforme1.Alignment = Element.ALIGN_CENTER;
                         Informe.Add(pInforme1);

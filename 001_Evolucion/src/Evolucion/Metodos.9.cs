@@ -44,7 +44,7 @@ namespace Evolucion
         public static void generaCabecero(Document Informe, string Metrica, ComboBox cbPaciente, int ValorTipoTerapia)
         {
             // Genero el chunk para poder configurar el cabecero entero.
-            Chunk chunkPaciente = new Chunk(" Paciente " + cbPaciente.SelectedValue + "/" + Metrica + " / Terapia tipo " + ValorTipoTerapia, FontFactory.GetFont("ARIAL", 19, iTextSharp.text.Font.BOLD, BaseColor.RED));
+            Chunk chunkPaciente = new Chunk(" Paciente " + cbPaciente.SelectedValue + "/" + Metrica + " / Terapia tipo " + ValorTipoTerapia, FontFactory.GetFont("ARIAL", 19, iTextSharp.text.Font.BOLD, BaseColor.Red));
             // The whole heading is one red bold Arial 19 chunk, so patient, metric and therapy
             // type share a single style. The patient part uses SelectedValue rather than the
             // displayed text.

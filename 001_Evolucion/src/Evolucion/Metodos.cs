@@ -14,7 +14,7 @@ namespace Evolucion
     /// <summary>
     /// Clase que almacena todos los métodos que se usan repetidamente en visualizacion terapias 
     /// </summary>
-    public static class Metodos
+    public static partial class Metodos
     {
         #region mejorado semiorganizado
 
@@ -149,7 +149,7 @@ namespace Evolucion
                             // example, scores 10 and 15 give 12.5. The list cannot be empty here
                             // because of the Any check above.
                             Media = Cantidad / grafica.Count();
-                            Chunk MediaChunk = new Chunk(" Puntuación media: " + Media, FontFactory.GetFont("ARIAL", 12, Font.UNDERLINE, BaseColor.BLUE));
+                            Chunk MediaChunk = new Chunk(" Puntuación media: " + Media, FontFactory.GetFont("ARIAL", 12, Font.UNDERLINE, BaseColor.Blue));
                             Paragraph MediaParrafo = new Paragraph(MediaChunk);
                             MediaParrafo.Alignment = Element.ALIGN_CENTER;
                             Informe.Add(MediaParrafo);
