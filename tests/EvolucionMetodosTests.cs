@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Evolucion;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
+using bbddDataContext = TFG_señales.bbddDataContext;
+using Xunit;
+using Chart = System.Windows.Forms.DataVisualization.Charting.Chart;
+using Series = Evolucion.Series;
+
+namespace Tests
+{
+    public class EvolucionMetodosTests
+    {
+        private delegate void Grafica(bool GenerarGrafico, Document Informe, int ValorTipoTerapia, ComboBox cbPaciente, ComboBox CbRangoTerapiaSuperior,
+            ComboBox cbRangoTerapiaInferior, Chart GrafTrayectoria, bbddDataContext bd, string Ruta);
+
+        private static readonly Grafica[] Metricas =
+        {
+            Metodos.graficaMarcador, Metodos.graficaError, Metodos.graficaMedia, Metodos.graficaMediaVelocidad, Metodos.graficaTiempoReacion,
+            Metodos.graficaNumeroDeTemblores, Metodos.graficaDireccional, Metodos.graficaSimetriaVA, Metodos.graficaEvolucionFuerza
+        };
+
+        private readonly Chart chart = new Chart();
+        private readonly ComboBox paciente = Combo(), superior = Combo(), inferior = Combo();
+        private readonly string ruta = Path.GetTempPath() + "/";
+
+        public EvolucionMetodosTests()
+        {
+            Database.Reset();
+            Database.Run(@"INSERT INTO dbo.""Nom_Terapias"" VALUES (1), (2); INSERT INTO dbo.""PacientesBM"" (""IdPaciente"") VALUES (1);");
+        }
+
+        private static ComboBox Combo()
+        {
+            return new ComboBox { BindingContext = new BindingContext() };
+        }
+
+        /// <summary>
+        /// A session of n samples, 20 ms apart, on a circle around its target with a small
+        /// wobble; a mirrored session puts each position where type 2 maps its target.
+        /// </summary>
+        private static void Session(int idTerapia, int tipo, int n, int marcador, bool mirrored = false)
+        {
+            Database.Run(@"INSERT INTO dbo.""TerapiaBM"" (""IdTerapia"", ""IdPaciente"", ""IdExperimento"", ""TipoTerapia"", ""MarcadorTotal"", ""Fecha"")
+                    VALUES (@p0, 1, 1, @p1, @p3, timestamp '2024-01-01' + @p0 * interval '1 day');
+                INSERT INTO dbo.""Muestra"" (""IdMuestra"", ""IdTerapia"", ""PosicionX"", ""PosicionY"", ""PuntoDeseadoX"", ""PuntoDeseadoY"",
+                    ""VelocidadX"", ""VelocidadY"", ""FuerzaX"", ""FuerzaY"", ""FuerzaAsistiva"", ""Tiempo"")
+                SELECT 10000 * @p0 + i, @p0, CASE WHEN @p4 THEN 1000 - tx ELSE px END, CASE WHEN @p4 THEN 1000 - ty ELSE py END, tx, ty,
+                    vx, vy, 500 * sin(i / 50.0), 500 * cos(i / 50.0), 10, '0:' || floor(i / 3000) || ':' || (i % 3000) * 200000
+                FROM (SELECT i, round(300 + 80 * cos(i / 200.0))::int AS tx, round(300 + 80 * sin(i / 200.0))::int AS ty,
+                        round(100 + 80 * cos(i / 200.0) + 3 * sin(i / 3.0))::int AS px, round(100 + 80 * sin(i / 200.0) + 3 * cos(i / 5.0))::int AS py,
+                        -20 * sin(i / 200.0) + sin(i / 3.0) AS vx, 20 * cos(i / 200.0) + cos(i / 5.0) AS vy
+                    FROM generate_series(1, @p2) i) s;
+                ANALYZE dbo.""Muestra"";", idTerapia, tipo, n, marcador, mirrored);
+        }
+
+        private void Choose(int desde, int hasta)
+        {
+            CargaDatos.cargarCbPacientes(paciente, new bbddDataContext());
+            paciente.SelectedIndex = 0;
+            CargaDatos.cargarCbRango(superior, inferior, new bbddDataContext(), paciente);
+            inferior.SelectedItem = desde;
+            superior.SelectedItem = hasta;
+        }
+
+        private List<Series> Draw(Grafica grafica, int tipo)
+        {
+            grafica(false, null, tipo, paciente, superior, inferior, chart, new bbddDataContext(), ruta);
+            return (List<Series>)chart.DataSource;
+        }
+
+        [Fact]
+        public void EachOfTheNineMetricsDrawsItsChart()
+        {
+            for (int id = 1; id <= 6; id++) Session(id, 2, 4600, 10 * id);
+            Choose(1, 6);
+            foreach (Grafica grafica in Metricas)
+            {
+                chart.DataSource = null;
+                Assert.NotEmpty(Draw(grafica, 2));
+                Assert.NotEmpty(chart.Series);
+            }
+        }
+    }
+}
