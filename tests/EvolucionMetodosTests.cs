@@ -87,5 +87,82 @@ namespace Tests
                 Assert.NotEmpty(chart.Series);
             }
         }
+    
+        /// <summary>
+        /// The text the PDF shows, one shown string or "<image>" after another, each followed by
+        /// "|".
+        /// </summary>
+        private static string Text(byte[] pdf)
+        {
+            var reader = new PdfReader(pdf);
+            var text = new StringBuilder();
+            for (int page = 1; page <= reader.NumberOfPages; page++)
+            {
+                string content = Encoding.GetEncoding(1252).GetString(reader.GetPageContent(page));
+                foreach (Match shown in Regex.Matches(content, @"\(((?:\\.|[^\\)])*)\)\s*Tj|/\w+ (Do)\b")) text.Append(shown.Groups[2].Success ? "<image>" : shown.Groups[1].Value).Append('|');
+            }
+            return text.ToString();
+        }
+
+        [Fact]
+        public void AReportHoldsPerMetricItsHeaderTextTablesAndChart()
+        {
+            int[] marcadores = { 0, 30, 10, 40, 20, 50 };
+            for (int id = 1; id <= 6; id++) Session(id, 2, 2600, marcadores[id - 1]);
+            Choose(1, 6);
+            var salida = new MemoryStream();
+            var informe = new Document();
+            PdfWriter.GetInstance(informe, salida);
+            informe.Open();
+            Metodos.generaCabecero(informe, "Marcador", paciente, 2);
+            Metodos.graficaMarcador(true, informe, 2, paciente, superior, inferior, chart, new bbddDataContext(), ruta);
+            Metodos.generaCabecero(informe, "Media y desviación", paciente, 2);
+            Metodos.graficaMedia(true, informe, 2, paciente, superior, inferior, chart, new bbddDataContext(), ruta);
+            informe.Close();
+
+            byte[] pdf = salida.ToArray();
+            string text = Text(pdf);
+            Assert.Contains(" Paciente 1/Marcador / Terapia tipo 2|", text);
+            Assert.Contains("Primero|30|2|", text);
+            Assert.Contains("Último|20|5|", text);
+            Assert.Contains("Máximo|40|4|", text);
+            Assert.Contains("Mínimo|10|3|", text);
+            Assert.Contains(" Puntuación media: 25|", text);
+            Assert.Contains(" Paciente 1/Media y desviación / Terapia tipo 2|", text);
+            Assert.Contains(" Media de desviación: ", text);
+            Assert.Equal(2, Regex.Matches(text, "<image>").Count);
+            Assert.False(File.Exists(ruta + "Maracador_Paciente_1.Png"));
+        }
+
+        [Fact]
+        public void ScoresComeFromTheSessionsStrictlyInsideTheRangeOfTheChosenTypeWithAScore()
+        {
+            int[] tipos = { 2, 2, 1, 2, 2, 2, 2 }, marcadores = { 10, 20, 30, 40, 0, 60, 70 };
+            for (int id = 1; id <= 7; id++) Session(id, tipos[id - 1], 10, marcadores[id - 1]);
+            Choose(2, 7);
+            Assert.Equal(new[] { 4, 6 }, Draw(Metodos.graficaMarcador, 2).Select(r => r.Terapia));
+            Assert.Equal(new[] { 40, 60 }, Draw(Metodos.graficaMarcador, 2).Select(r => r.Marcador));
+        }
+
+        [Fact]
+        public void SessionsWithoutEnoughSamplesAreLeftOutAndTheLastOneOnlyClosesTheOneBefore()
+        {
+            int[] muestras = { 4600, 4600, 2600, 2400, 4600, 4600, 10 };
+            for (int id = 1; id <= 7; id++) Session(id, 2, muestras[id - 1], 10);
+            Choose(1, 7);
+            Assert.Equal(new[] { 2, 3, 5 }, Draw(Metodos.graficaMedia, 2).Select(r => r.Terapia));
+            Assert.Equal(new[] { 2, 5 }, Draw(Metodos.graficaEvolucionFuerza, 2).Select(r => r.Terapia));
+        }
+
+        [Fact]
+        public void TypeTwoMirrorsTheTargetAndOtherTypesTranslateIt()
+        {
+            for (int id = 1; id <= 4; id++) Session(id, 2, 2600, 10, mirrored: true);
+            for (int id = 5; id <= 8; id++) Session(id, 1, 2600, 10, mirrored: true);
+            Choose(1, 4);
+            Assert.All(Draw(Metodos.graficaMedia, 2), r => Assert.Equal(0f, r.Media));
+            Choose(5, 8);
+            Assert.All(Draw(Metodos.graficaMedia, 1), r => Assert.True(r.Media > 10));
+        }
     }
 }
