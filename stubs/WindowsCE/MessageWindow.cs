@@ -26,7 +26,7 @@ namespace Microsoft.WindowsCE.Forms
 
         public MessageWindow()
         {
-            window.CreateHandle(new CreateParams());
+            window.CreateHandle(new CreateParams { Caption = "" });
             lock (Windows) Windows[window.Handle] = this;
         }
 

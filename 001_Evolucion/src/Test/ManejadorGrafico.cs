@@ -19,6 +19,7 @@ namespace Test
         #region Constructores
         public ManejadorGrafico()
         {
+            InitializeComponent();
             grupoAnimales = new System.Collections.ArrayList();
             grupoAnimalesTmp = new System.Collections.ArrayList();
             nidos = new System.Collections.ArrayList();
