@@ -1102,6 +1102,7 @@ namespace Test
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.ClientSize = new System.Drawing.Size(240, 320);
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Location = new System.Drawing.Point(0, 0);
             this.Name = "ManejadorGrafico";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;

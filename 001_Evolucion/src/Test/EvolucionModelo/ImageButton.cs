@@ -31,6 +31,17 @@ namespace EvolucionModelo
             base.OnMouseDown(e);
         }
 
+        /// <summary>
+        /// The tap is over before its action runs, so the button lets go of the pointer first:
+        /// the action may run a screen of its own for as long as it lasts.
+        /// </summary>
+        protected override void OnClick(System.EventArgs e)
+        {
+            presionado = false;
+            Capture = false;
+            base.OnClick(e);
+        }
+
         protected override void OnMouseUp(MouseEventArgs e)
         {
             presionado = false;

@@ -175,7 +175,7 @@ namespace Modelo
         }
 
         /// <summary>
-        /// Timer callback: while evolving, a tenth of the way to the next species; at the end the
+        /// Timer callback: while evolving, one level of the way to the next species; at the end the
         /// group becomes that species, with its life, satiety and pictures.
         /// </summary>
         public void Evolucionar(object estado)
@@ -186,7 +186,7 @@ namespace Modelo
                 {
                     return;
                 }
-                NivelEvolucionActual += NivelMaximoEvolucion / 10;
+                NivelEvolucionActual++;
                 if (NivelEvolucionActual >= NivelMaximoEvolucion)
                 {
                     tipo++;

@@ -93,9 +93,9 @@ namespace Modelo
 
         public bool EnPausa { get; set; }
 
-        public Rectangle Salir() { return new Rectangle(100, 302, 24, 16); }
-        public Rectangle ZonasMiniMap() { return new Rectangle(126, 302, 24, 16); }
-        public Rectangle Pausar() { return new Rectangle(152, 302, 24, 16); }
+        public Rectangle Salir() { return new Rectangle(2, 242, 24, 14); }
+        public Rectangle ZonasMiniMap() { return new Rectangle(28, 242, 24, 14); }
+        public Rectangle Pausar() { return new Rectangle(54, 242, 24, 14); }
         public Rectangle Volver() { return new Rectangle(60, 70, 120, 30); }
         public Rectangle GuardarSalir() { return new Rectangle(60, 110, 120, 30); }
         public Rectangle Fin() { return new Rectangle(60, 150, 120, 30); }
@@ -124,7 +124,7 @@ namespace Modelo
             g.FillRectangle(Brushes.SaddleBrown, r);
             using (var font = new Font(FontFamily.GenericSansSerif, 7, FontStyle.Bold))
             {
-                g.DrawString(texto, font, Brushes.White, r.X + 6, r.Y + 2);
+                g.DrawString(texto, font, Brushes.White, r.X + 6, r.Y + 1);
             }
         }
     }

@@ -1,0 +1,147 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Modelo;
+using Test;
+using Xunit;
+using Juego = Test.Evolucion;
+
+namespace Tests
+{
+    public class GameTests : IDisposable
+    {
+        private readonly Mapa mapa;
+        private Thread hilo;
+
+        public GameTests()
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            ColeccionImagen.Instance.LoadSprites();
+            mapa = new Mapa("MapaPez");
+        }
+
+        public void Dispose()
+        {
+            if (hilo != null) hilo.Abort();
+        }
+
+        private static bool Esperar(Func<bool> condicion)
+        {
+            for (int i = 0; i < 400 && !condicion(); i++) Thread.Sleep(25);
+            return condicion();
+        }
+
+        /// <summary>
+        /// A manager of a group, its thread running as the game runs it.
+        /// </summary>
+        private ManejadorGrupoClase Manejador(GrupoClase grupo)
+        {
+            var manejador = new ManejadorGrupoClase { Grupo = grupo, Flag = true };
+            manejador.TablaManejadoresId = new Hashtable { { 0, manejador } };
+            hilo = new Thread(manejador.Actualizar) { IsBackground = true };
+            hilo.Start();
+            return manejador;
+        }
+
+        [Fact]
+        public void TheStartScreenListsThePlayersOfTheGameFile()
+        {
+            using (var intro = new Intro())
+            {
+                FormHandlers.Raise(intro, "Intro_Load");
+                Assert.Equal(new[] { "Ana", "Luis" }, FormHandlers.Field<ComboBox>(intro, "ListaUsuarios").Items.Cast<string>());
+            }
+        }
+
+        [Fact]
+        public void AGameLoadedFromTheGameFileIsSavedAndLoadsBackAsItWas()
+        {
+            var datos = new ManejadorDatos("Prueba", false);
+            File.Copy("Almacenamiento integrado/Evolucion/Juego.xml", "Almacenamiento integrado/Evolucion/Prueba.xml", true);
+            File.WriteAllText("Almacenamiento integrado/Evolucion/Prueba.xml",
+                File.ReadAllText("Almacenamiento integrado/Evolucion/Prueba.xml").Replace("nombre=\"Ana\"", "nombre=\"Prueba\""));
+            datos.CargadorJuego2();
+            Assert.Equal(7, datos.NGruposClase);
+
+            var grupos = new Hashtable();
+            Especie[] especies = (Especie[])Enum.GetValues(typeof(Especie));
+            for (int i = 0; i < 12; i++)
+            {
+                var grupo = new GrupoClase(especies[2 * i], 5 + i, 10 * i, 20 * i, 1 + i % 3, mapa) { IdGrupoClase = i, NivelSaciedadActual = 7 };
+                grupos.Add(i, new ManejadorGrupoClase { Grupo = grupo });
+            }
+            datos.TablaManejadoresId = grupos;
+            datos.TablaManejadoresIdNido = new Hashtable { { 0, new ManejadorNido { Nido = new Nido(Especie.AveLight, 30, 40, 100000, 0, false, mapa) } } };
+            datos.Guardar();
+
+            var cargados = new ManejadorDatos("Prueba", false);
+            cargados.CargadorJuego2();
+            File.Delete("Almacenamiento integrado/Evolucion/Prueba.xml");
+            Assert.Equal("MapaPez", cargados.CargarMapa.Nombre);
+            Assert.Equal(Enumerable.Range(0, 12).Select(i => especies[2 * i]), cargados.GruposClase.OrderBy(g => g.id).Select(g => g.tipo));
+            Assert.Equal(Enumerable.Range(0, 12).Select(i => 5 + i), cargados.GruposClase.OrderBy(g => g.id).Select(g => g.cantidad));
+            Assert.Equal(Especie.AveLight, cargados.Nidos[0].Tipo);
+        }
+
+        [Fact]
+        public void AManagerWalksItsGroupToTheTapCentredOnIt()
+        {
+            var grupo = new GrupoClase(Especie.PezBasico, 10, 50, 50, 1, mapa);
+            ManejadorGrupoClase manejador = Manejador(grupo);
+            mapa.FocoMapaX = 100;
+            manejador.MoverA(40, 100);
+
+            Assert.True(Esperar(() => !grupo.Moviendose));
+            Assert.Equal(new[] { 128, 88 }, new[] { grupo.PosicionX, grupo.PosicionY });
+            manejador.Pausa();
+        }
+
+        [Fact]
+        public void AnAttackerHitsItsEnemyUntilItDiesAndFeedsOnIt()
+        {
+            var atacante = new GrupoClase(Especie.PezHeavy, 30, 50, 50, 1, mapa) { NivelSaciedadActual = 0 };
+            var enemigo = new GrupoClase(Especie.PezBasico, 3, 60, 50, 2, mapa);
+            ManejadorGrupoClase manejador = Manejador(atacante);
+            var objetivo = new ManejadorGrupoClase { Grupo = enemigo };
+            manejador.TablaManejadoresId = new Hashtable { { 0, manejador }, { 1, objetivo } };
+            manejador.AtacaA(objetivo);
+
+            Assert.True(Esperar(() => enemigo.Cantidad <= 0));
+            Assert.True(atacante.NivelSaciedadActual > 0);
+            manejador.Pausa();
+        }
+
+        [Fact]
+        public void EggsLaidInANestMatureAndHatchIntoANewGroup()
+        {
+            var nido = new Nido(Especie.PezBasico, 100, 100, 100000, 0, false, mapa);
+            var madre = new GrupoClase(Especie.PezBasico, 10, 100, 100, 1, mapa);
+            var manejador = new ManejadorNido { Nido = nido };
+            hilo = new Thread(manejador.Actualizar) { IsBackground = true };
+            hilo.Start();
+            madre.PonerHuevos(nido);
+            Assert.True(nido.Ocupado);
+
+            Assert.True(Esperar(() => nido.Maduro));
+            manejador.Pausa();
+            GrupoClase cria = nido.Independizar(mapa);
+            Assert.Equal(new[] { 5, 1 }, new[] { cria.Cantidad, cria.Equipo });
+            Assert.Equal(Especie.PezBasico, cria.Tipo);
+        }
+
+        [Fact]
+        public void TheF1HardwareKeyTurnsOnAutoAttack()
+        {
+            var juego = new Juego(new ManejadorGrafico(), "Ana");
+            HButtons botones = FormHandlers.Field<HButtons>(juego, "botones");
+            IntPtr ventana = FormHandlers.Field<myMessageWindow>(botones, "messageWindow").Hwnd;
+
+            var mensaje = Microsoft.WindowsCE.Forms.Message.Create(ventana, myMessageWindow.WM_HOTKEY, (IntPtr)keyIDList.F_1, IntPtr.Zero);
+            Microsoft.WindowsCE.Forms.MessageWindow.SendMessage(ref mensaje);
+            Assert.True(juego.autoAtaque);
+        }
+    }
+}
