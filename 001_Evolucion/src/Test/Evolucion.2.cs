@@ -399,6 +399,9 @@ namespace Test
 		
 		private void MouseMove(object sender, EventArgs e)
 		{
+			// The stylus moves only while it touches the screen; a mouse also moves with no
+			// button down, and that is no drag.
+			if(Control.MouseButtons == MouseButtons.None) return;
 			int posx=Control.MousePosition.X;
 			int posy=Control.MousePosition.Y;
 			if(!manejadorGrafico.Salir)
