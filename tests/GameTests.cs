@@ -118,12 +118,14 @@ namespace Tests
         public void EggsLaidInANestMatureAndHatchIntoANewGroup()
         {
             var nido = new Nido(Especie.PezBasico, 100, 100, 100000, 0, false, mapa);
-            var madre = new GrupoClase(Especie.PezBasico, 10, 100, 100, 1, mapa);
+            var madre = new GrupoClase(Especie.PezBasico, 10, 40, 40, 1, mapa);
             var manejador = new ManejadorNido { Nido = nido };
-            hilo = new Thread(manejador.Actualizar) { IsBackground = true };
-            hilo.Start();
-            madre.PonerHuevos(nido);
-            Assert.True(nido.Ocupado);
+            var hiloNido = new Thread(manejador.Actualizar) { IsBackground = true };
+            hiloNido.Start();
+            Manejador(madre).PonerHuevo(nido, 100, 100);
+            Assert.True(Esperar(() => nido.Ocupado));
+            hilo.Abort();
+            hilo = hiloNido;
 
             Assert.True(Esperar(() => nido.Maduro));
             manejador.Pausa();
