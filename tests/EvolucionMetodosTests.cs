@@ -42,8 +42,9 @@ namespace Tests
         }
 
         /// <summary>
-        /// A session of n samples, 20 ms apart, on a circle around its target with a small
-        /// wobble; a mirrored session puts each position where type 2 maps its target.
+        /// A session of n samples, 20 ms apart: the target goes round a circle and the position
+        /// goes round the mirrored circle, as in a passive (type 2) session, with a small wobble;
+        /// a mirrored session puts each position exactly where type 2 maps its target.
         /// </summary>
         private static void Session(int idTerapia, int tipo, int n, int marcador, bool mirrored = false)
         {
@@ -51,10 +52,10 @@ namespace Tests
                     VALUES (@p0, 1, 1, @p1, @p3, timestamp '2024-01-01' + @p0 * interval '1 day');
                 INSERT INTO dbo.""Muestra"" (""IdMuestra"", ""IdTerapia"", ""PosicionX"", ""PosicionY"", ""PuntoDeseadoX"", ""PuntoDeseadoY"",
                     ""VelocidadX"", ""VelocidadY"", ""FuerzaX"", ""FuerzaY"", ""FuerzaAsistiva"", ""Tiempo"")
-                SELECT 10000 * @p0 + i, @p0, CASE WHEN @p4 THEN 1000 - tx ELSE px END, CASE WHEN @p4 THEN 1000 - ty ELSE py END, tx, ty,
+                SELECT 10000 * @p0 + i, @p0, CASE WHEN @p4 THEN 5000 - tx ELSE px END, CASE WHEN @p4 THEN 5000 - ty ELSE py END, tx, ty,
                     vx, vy, 500 * sin(i / 50.0), 500 * cos(i / 50.0), 10, '0:' || floor(i / 3000) || ':' || (i % 3000) * 200000
-                FROM (SELECT i, round(300 + 80 * cos(i / 200.0))::int AS tx, round(300 + 80 * sin(i / 200.0))::int AS ty,
-                        round(100 + 80 * cos(i / 200.0) + 3 * sin(i / 3.0))::int AS px, round(100 + 80 * sin(i / 200.0) + 3 * cos(i / 5.0))::int AS py,
+                FROM (SELECT i, round(3000 + 1000 * cos(i / 200.0))::int AS tx, round(3000 + 1000 * sin(i / 200.0))::int AS ty,
+                        round(1200 - 1000 * cos(i / 200.0) + 3 * sin(i / 3.0))::int AS px, round(1200 - 1000 * sin(i / 200.0) + 3 * cos(i / 5.0))::int AS py,
                         -20 * sin(i / 200.0) + sin(i / 3.0) AS vx, 20 * cos(i / 200.0) + cos(i / 5.0) AS vy
                     FROM generate_series(1, @p2) i) s;
                 ANALYZE dbo.""Muestra"";", idTerapia, tipo, n, marcador, mirrored);

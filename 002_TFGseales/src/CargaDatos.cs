@@ -19,7 +19,7 @@ namespace TFG_señales{
                 cbPaciente.Items.Clear();
 
                 // CARGA DE LA LISTA NO SE PUEDEN REPETIR ID CON EL .DISTINCT() Y ORDENAMIENTO CON EL .ORDERBY()
-                List<PacientesBM> l_pacientes = bd.PacientesBM.OrderBy(consulta => consulta.IdPaciente).Distinct().ToList();
+                List<PacientesBM> l_pacientes = bd.PacientesBM.OrderBy(consulta => consulta.IdPaciente).Distinct().OrderBy(consulta => consulta.IdPaciente).ToList();
                 // An empty table yields an empty list, which binds without error and leaves
                 // nothing to pick.
                 cbPaciente.DataSource = l_pacientes;

@@ -56,7 +56,7 @@ namespace Evolucion
                 cbPaciente.DataSource = null;
                 cbPaciente.Items.Clear();
                 //cargam el combobox de pacientes
-                List<PacientesBM> PacientesNombres = bd.PacientesBM.OrderBy(consulta => consulta.IdPaciente).Distinct().ToList();
+                List<PacientesBM> PacientesNombres = bd.PacientesBM.OrderBy(consulta => consulta.IdPaciente).Distinct().OrderBy(consulta => consulta.IdPaciente).ToList();
                 cbPaciente.DataSource = PacientesNombres;
                 // Display and value are both the patient id, so SelectedValue is the id as an int.
                 cbPaciente.DisplayMember = "IdPaciente";
@@ -150,7 +150,7 @@ namespace Evolucion
 
                     //cargamos los combobox del rango de terapias
                     List<int> ListarangoTerapia = bd.TerapiaBM.Where(consulta => consulta.IdPaciente == int.Parse(idPacienteSeleccionado)).
-                                                  OrderBy(consulta => consulta.IdTerapia).Select(consulta => consulta.IdTerapia).Distinct().ToList();
+                                                  OrderBy(consulta => consulta.IdTerapia).Select(consulta => consulta.IdTerapia).Distinct().OrderBy(consulta => consulta).ToList();
                     // Two separate lists are filled because two ComboBoxes bound to the same list
                     // share one currency manager and would move their selection together.
                     foreach (int i in ListarangoTerapia)

@@ -49,7 +49,7 @@ namespace Evolucion
 
                 // OrderBy in LINQ to Objects is stable, so sorting by therapy keeps each therapy's
                 // samples in sample-id order. That order is what the step distances below rely on.
-                var ListaTemblorPaciente = Trayectoria.Distinct().ToList().OrderBy(o => o.IdTerapia).ToList();
+                var ListaTemblorPaciente = Trayectoria.Distinct().OrderBy(o => o.IdMuestra).ToList().OrderBy(o => o.IdTerapia).ToList();
 
                 List<Series> ListaSeries = new List<Series>();
                 List<float> TrayectoriaXPaciente = new List<float>(), TrayectoriaYPaciente = new List<float>(), TrayectoriaXProgramada = new List<float>(),

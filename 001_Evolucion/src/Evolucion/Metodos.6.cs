@@ -37,7 +37,7 @@ namespace Evolucion
                                            orderby m.IdMuestra, Terapia.IdTerapia
                                            //Si se necesita algun dato mas poner en el select el campo que haga falta
                                            select new { Terapia.IdTerapia, m.IdMuestra, m.PosicionX, m.PosicionY, m.PuntoDeseadoX, m.PuntoDeseadoY, Terapia.IdPaciente, Terapia.Fecha }
-                                        ).Distinct().ToList().OrderBy(o => o.IdTerapia).ToList();
+                                        ).Distinct().OrderBy(o => o.IdMuestra).ToList().OrderBy(o => o.IdTerapia).ToList();
 
                 List<Series> listSeriesDireccional = new List<Series>();
 

@@ -57,7 +57,7 @@ namespace Evolucion
                     o.Terapia.IdPaciente,
                     o.m.Tiempo,
                     o.Terapia.Fecha
-                }).Distinct().ToList();
+                }).Distinct().OrderBy(o => o.IdMuestra).ThenBy(o => o.IdTerapia).ToList();
 
                 // Each session is only evaluated when a row from a different session arrives, so
                 // the rows of one session must be contiguous. OrderBy is a stable sort, so rows

@@ -51,7 +51,7 @@ namespace Evolucion
                     int ValorEjeY = 0;
                     int ValorEjeX = 0;
                     string FechaX;
-                    foreach (var fila in GraficaTemporal.Select(Terapia => new { Terapia.IdTerapia, Terapia.IdPaciente, Terapia.MarcadorTotal, Terapia.Fecha }).Distinct().ToList())
+                    foreach (var fila in GraficaTemporal.Select(Terapia => new { Terapia.IdTerapia, Terapia.IdPaciente, Terapia.MarcadorTotal, Terapia.Fecha }).Distinct().OrderBy(Terapia => Terapia.IdTerapia).ToList())
                     {
                         ValorEjeX = fila.IdTerapia;
                         FechaX = fila.Fecha.ToString();
