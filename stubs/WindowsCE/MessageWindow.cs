@@ -11,11 +11,10 @@ namespace Microsoft.WindowsCE.Forms
         public IntPtr HWnd { get; private set; }
         public int Msg { get; private set; }
         public IntPtr WParam { get; private set; }
-        public IntPtr LParam { get; private set; }
 
         public static Message Create(IntPtr hWnd, int msg, IntPtr wparam, IntPtr lparam)
         {
-            return new Message { HWnd = hWnd, Msg = msg, WParam = wparam, LParam = lparam };
+            return new Message { HWnd = hWnd, Msg = msg, WParam = wparam };
         }
     }
 
