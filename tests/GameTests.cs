@@ -14,7 +14,7 @@ namespace Tests
     public class GameTests : IDisposable
     {
         private readonly Mapa mapa;
-        private Thread hilo;
+        private readonly ArrayList manejadores = new ArrayList(), hilos = new ArrayList();
 
         public GameTests()
         {
@@ -23,9 +23,22 @@ namespace Tests
             mapa = new Mapa("MapaPez");
         }
 
+        /// <summary>
+        /// A paused manager disposes its timers on its next pass; then its thread ends.
+        /// </summary>
         public void Dispose()
         {
-            if (hilo != null) hilo.Abort();
+            foreach (dynamic manejador in manejadores) manejador.Pausa();
+            Thread.Sleep(100);
+            foreach (Thread hilo in hilos) hilo.Abort();
+        }
+
+        private void Arrancar(object manejador, ThreadStart actualizar)
+        {
+            var hilo = new Thread(actualizar) { IsBackground = true };
+            manejadores.Add(manejador);
+            hilos.Add(hilo);
+            hilo.Start();
         }
 
         private static bool Esperar(Func<bool> condicion)
@@ -41,8 +54,7 @@ namespace Tests
         {
             var manejador = new ManejadorGrupoClase { Grupo = grupo, Flag = true };
             manejador.TablaManejadoresId = new Hashtable { { 0, manejador } };
-            hilo = new Thread(manejador.Actualizar) { IsBackground = true };
-            hilo.Start();
+            Arrancar(manejador, manejador.Actualizar);
             return manejador;
         }
 
@@ -96,7 +108,6 @@ namespace Tests
 
             Assert.True(Esperar(() => !grupo.Moviendose));
             Assert.Equal(new[] { 128, 88 }, new[] { grupo.PosicionX, grupo.PosicionY });
-            manejador.Pausa();
         }
 
         [Fact]
@@ -111,7 +122,6 @@ namespace Tests
 
             Assert.True(Esperar(() => enemigo.Cantidad <= 0));
             Assert.True(atacante.NivelSaciedadActual > 0);
-            manejador.Pausa();
         }
 
         [Fact]
@@ -120,15 +130,11 @@ namespace Tests
             var nido = new Nido(Especie.PezBasico, 100, 100, 100000, 0, false, mapa);
             var madre = new GrupoClase(Especie.PezBasico, 10, 40, 40, 1, mapa);
             var manejador = new ManejadorNido { Nido = nido };
-            var hiloNido = new Thread(manejador.Actualizar) { IsBackground = true };
-            hiloNido.Start();
+            Arrancar(manejador, manejador.Actualizar);
             Manejador(madre).PonerHuevo(nido, 100, 100);
             Assert.True(Esperar(() => nido.Ocupado));
-            hilo.Abort();
-            hilo = hiloNido;
 
             Assert.True(Esperar(() => nido.Maduro));
-            manejador.Pausa();
             GrupoClase cria = nido.Independizar(mapa);
             Assert.Equal(new[] { 5, 1 }, new[] { cria.Cantidad, cria.Equipo });
             Assert.Equal(Especie.PezBasico, cria.Tipo);
