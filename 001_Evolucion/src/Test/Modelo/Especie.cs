@@ -2,8 +2,9 @@ namespace Modelo
 {
     /// <summary>
     /// The twelve species, from fish to birds in three levels each, then the four zones of the
-    /// map. The short names are the ones the game file uses; each stands for the species or
-    /// zone in the same place, so a saved name loads back as the same value.
+    /// map. Each short name of the game file stands for the species or zone in the same place.
+    /// A species is saved under the name ToString gives for its value and the loader compares
+    /// with that same name, so a saved group loads back as its species.
     /// </summary>
     public enum Especie
     {
