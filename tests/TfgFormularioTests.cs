@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 using TFG_señales;
@@ -26,15 +25,7 @@ namespace Tests
                 FormHandlers.Raise(form, "botonTrayectoria_Click_1");
 
                 string image = FormHandlers.Field<string>(form, "Ruta") + "Terapia_9.Png";
-                // Mono opens a document only through an executable: the desktop's opener is not
-                // reached there, so its failure is expected once the image is written.
-                try
-                {
-                    FormHandlers.Raise(form, "botonInfomre_Click_1");
-                }
-                catch (Win32Exception)
-                {
-                }
+                FormHandlers.Raise(form, "botonInfomre_Click_1");
                 Assert.True(File.Exists(image));
                 File.Delete(image);
             }

@@ -174,6 +174,11 @@ namespace TFG_señales
 			this.GrafTrayectoria.SaveImage(this.Ruta + "Terapia_" + this.cbTerapia.SelectedValue + ".Png", System.Drawing.Imaging.ImageFormat.Png);
 			Process process = new Process();
 			process.StartInfo.FileName = this.Ruta + "Terapia_" + this.cbTerapia.SelectedValue + ".Png";
+			if (System.Environment.OSVersion.Platform == System.PlatformID.Unix)
+			{
+				process.StartInfo.Arguments = "\"" + process.StartInfo.FileName + "\"";
+				process.StartInfo.FileName = "xdg-open";
+			}
 			process.Start();
 			process.Close();
 		}

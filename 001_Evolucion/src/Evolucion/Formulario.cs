@@ -150,6 +150,11 @@ namespace Evolucion
 				}
 				Process process = new Process();
 				process.StartInfo.FileName = archivo;
+				if (System.Environment.OSVersion.Platform == System.PlatformID.Unix)
+				{
+					process.StartInfo.Arguments = "\"" + archivo + "\"";
+					process.StartInfo.FileName = "xdg-open";
+				}
 				process.Start();
 				process.Close();
 			}
