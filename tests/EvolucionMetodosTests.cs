@@ -61,6 +61,26 @@ namespace Tests
                 ANALYZE dbo.""Muestra"";", idTerapia, tipo, n, marcador, mirrored);
         }
 
+        /// <summary>
+        /// A type 2 session of n samples, 20 ms apart, for the rules that read samples in recording
+        /// order: the target runs triangle waves (x turns every 100 samples, y 50 samples after
+        /// it) and the position follows the mirrored target lag samples late; the velocity in x
+        /// alternates 0 and 1, that in y is 0, the patient's force is 41 on both axes and there is
+        /// no assistive force.
+        /// </summary>
+        private static void LaggedSession(int idTerapia, int n, int lag)
+        {
+            Database.Run(@"INSERT INTO dbo.""TerapiaBM"" (""IdTerapia"", ""IdPaciente"", ""IdExperimento"", ""TipoTerapia"", ""MarcadorTotal"")
+                    VALUES (@p0, 1, 1, 2, 10);
+                INSERT INTO dbo.""Muestra"" (""IdMuestra"", ""IdTerapia"", ""PosicionX"", ""PosicionY"", ""PuntoDeseadoX"", ""PuntoDeseadoY"",
+                    ""VelocidadX"", ""VelocidadY"", ""FuerzaX"", ""FuerzaY"", ""FuerzaAsistiva"", ""Tiempo"")
+                SELECT 10000 * @p0 + i, @p0, 4000 - 10 * abs((i + 200 - @p2) % 200 - 100), 4000 - 10 * abs((i + 250 - @p2) % 200 - 100),
+                    1000 + 10 * abs((i + 200) % 200 - 100), 1000 + 10 * abs((i + 250) % 200 - 100), i % 2, 0, 41, 41, 0,
+                    '0:' || floor(i / 3000) || ':' || (i % 3000) * 200000
+                FROM generate_series(1, @p1) i;
+                ANALYZE dbo.""TerapiaBM"", dbo.""Muestra"";", idTerapia, n, lag);
+        }
+
         private void Choose(int desde, int hasta)
         {
             CargaDatos.cargarCbPacientes(paciente, new bbddDataContext());
@@ -153,6 +173,54 @@ namespace Tests
             Choose(1, 7);
             Assert.Equal(new[] { 2, 3, 5 }, Draw(Metodos.graficaMedia, 2).Select(r => r.Terapia));
             Assert.Equal(new[] { 2, 5 }, Draw(Metodos.graficaEvolucionFuerza, 2).Select(r => r.Terapia));
+        }
+
+        [Fact]
+        public void ReactionTimeAndForceShareReadEachSessionInRecordingOrder()
+        {
+            int[] lags = { 0, 8, 4, 0, 0 };
+            for (int id = 1; id <= 5; id++) LaggedSession(id, 4600, lags[id - 1]);
+            Choose(1, 5);
+            Assert.Equal(new[] { 0.16, 0.08 }, Draw(Metodos.graficaTiempoReacion, 2).Select(r => Math.Round(r.Media, 2)));
+            // Per step the robot's figure is |a + 18 v| with a = ±50 and v alternating 0 and
+            // 0.001: 0.041 on average, as much as the patient's 41 / 1000.
+            Assert.All(Draw(Metodos.graficaEvolucionFuerza, 2), r => Assert.Equal(50, r.MediaX, 1));
+        }
+
+        [Fact]
+        public void SymmetryComparesEachAxisOfTheRobotWithTheSameAxisOfTheTarget()
+        {
+            for (int id = 1; id <= 5; id++) Session(id, 2, 2600, 10, mirrored: true);
+            Choose(1, 5);
+            List<Series> filas = Draw(Metodos.graficaSimetriaVA, 2);
+            Assert.Equal(2, filas.Count);
+            Assert.All(filas, r => Assert.Equal(new[] { 99f, 99f, 99f, 99f }, new[] { r.MediaX, r.MediaY, r.Angulo, r.Magnitud }));
+        }
+
+        private string Report(Grafica grafica)
+        {
+            var salida = new MemoryStream();
+            var informe = new Document();
+            PdfWriter.GetInstance(informe, salida);
+            informe.Open();
+            grafica(true, informe, 2, paciente, superior, inferior, chart, new bbddDataContext(), ruta);
+            informe.Close();
+            return Text(salida.ToArray());
+        }
+
+        [Fact]
+        public void AReportsSecondTableStartsWithTheFirstSessionAfterTheFirstTableRankedThem()
+        {
+            int[] lags = { 0, 6, 2, 10, 0, 0 }, muestras = { 2600, 3800, 4200, 4600, 2600, 2600 };
+            for (int id = 1; id <= 6; id++) LaggedSession(id, 4600, lags[id - 1]);
+            for (int id = 7; id <= 12; id++) Session(id, 2, muestras[id - 7], 10);
+            Choose(1, 6);
+            Series error = Draw(Metodos.graficaError, 2).First(), direccional = Draw(Metodos.graficaDireccional, 2).First();
+            Assert.Contains("Error en Y|Número de terapía|Fecha|Primero|" + error.ErrorY + "|2|", Report(Metodos.graficaError));
+            Assert.Contains("direccional Y|Terapia|Fecha|Primero|" + direccional.MediaY + "|2|", Report(Metodos.graficaDireccional));
+            Choose(7, 12);
+            Series simetria = Draw(Metodos.graficaSimetriaVA, 2).First();
+            Assert.Contains("Simetría angular|Terapia|Fecha|Primero|" + simetria.Angulo + "|8|", Report(Metodos.graficaSimetriaVA));
         }
 
         [Fact]

@@ -293,9 +293,9 @@ namespace Evolucion
                         Texto.Alignment = iTextSharp.text.Element.ALIGN_CENTER;
                         Informe.Add(Texto);
 
-                        // The first and last rows of the Y table come from a list that is now
-                        // ordered by ErrorX, not by session id, so they do not necessarily show
-                        // the first and last session.
+                        // Back in session order, so the Y table's first and last rows show the
+                        // first and last session.
+                        Datos = Datos.OrderBy(u => u.Terapia).ToList();
                         tablaMedidasY.AddCell("Valor");
                         tablaMedidasY.AddCell("Error en Y");
                         tablaMedidasY.AddCell("Número de terapía");

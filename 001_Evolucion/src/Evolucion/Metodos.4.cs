@@ -38,9 +38,10 @@ namespace Evolucion
                 // The query can return identical rows, so repeats are dropped before grouping.
                 // Otherwise they would count twice as samples.
                 Muestras = Muestras.Distinct();
-                // The rows are re-sorted in memory by session. The loop treats any change of
-                // IdTerapia as the end of a session, so each session's rows must be contiguous.
-                var Resultado = Muestras.ToList().OrderBy(o => o.IdTerapia).ToList();
+                // The rows are read in recording order and re-sorted in memory by session (a stable
+                // sort). The loop treats any change of IdTerapia as the end of a session, so each
+                // session's rows must be contiguous.
+                var Resultado = Muestras.OrderBy(o => o.IdMuestra).ToList().OrderBy(o => o.IdTerapia).ToList();
 
                 // If no rows match, First throws. The catch block then reports it as an error, not
                 // the "not enough data" message.

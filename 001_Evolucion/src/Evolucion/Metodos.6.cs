@@ -322,6 +322,7 @@ namespace Evolucion
                         Informe.Add(parrafop1C);
 
                         //segunda tabla del pdf donde tiene los datos de la posición y de las cordenadas
+                        listSeriesDireccional = listSeriesDireccional.OrderBy(o => o.Terapia).ToList();
                         Tabla2y.AddCell("Valor");
                         Tabla2y.AddCell("Simetría direccional Y");
                         Tabla2y.AddCell("Terapia");

@@ -198,7 +198,7 @@ namespace Evolucion
                                     //Ángulo de la velocidad media del robot
                                     angulo_vel_med.Add((float)(Math.Asin(vy_med[ik] / velocidad_med[ik])));
                                     //Ángulo de la velocidad de la ruta objetivo
-                                    angulo_vel.Add((float)(Math.Asin(vx[ik] / velocidad[ik])));
+                                    angulo_vel.Add((float)(Math.Asin(vy[ik] / velocidad[ik])));
                                 }
                                 // This compares nh - 2 pairs of consecutive velocities. A pair
                                 // counts as symmetric when both signals change in the same
@@ -207,7 +207,7 @@ namespace Evolucion
                                 for (int i = 0; i < nh - 2; i++)
                                 {
                                     //Simetría direccional de la velocidad en x
-                                    if ((vx_med[i + 1] - vx_med[i]) * (vy[i + 1] - vy[i]) >= 0)
+                                    if ((vx_med[i + 1] - vx_med[i]) * (vx[i + 1] - vx[i]) >= 0)
                                     {
                                         // The counter names are crossed. s_vy_pond counts the x
                                         // comparison and ends up in MediaX, and s_vx_pond counts
@@ -215,7 +215,7 @@ namespace Evolucion
                                         s_vy_pond++;
                                     }
                                     //Simetría direccional de la velocidad en y
-                                    if ((vy_med[i + 1] - vy_med[i]) * (vx[i + 1] - vx[i]) >= 0)
+                                    if ((vy_med[i + 1] - vy_med[i]) * (vy[i + 1] - vy[i]) >= 0)
                                     {
                                         s_vx_pond++;
                                     }
@@ -414,8 +414,7 @@ namespace Evolucion
                         TabladatosMagnitud.AddCell(ListaSimetriaCompleta.Last().Fecha.ToString());
 
                         // This sort reorders the shared list in place. From here on, Last and
-                        // First give the entries with the highest and lowest magnitude, and the
-                        // angle table's first and last rows also use this order.
+                        // First give the entries with the highest and lowest magnitude.
                         ListaSimetriaCompleta.Sort((s1, s2) => s1.Magnitud.CompareTo(s2.Magnitud));
                         TabladatosMagnitud.AddCell("Máximo");
                         TabladatosMagnitud.AddCell(ListaSimetriaCompleta.Max(s => s.Magnitud).ToString());
@@ -445,6 +444,7 @@ namespace Evolucion
                         Informe.Add(paragraphSimilitud);
 
                         //INFORME ANGULO DE ERROR
+                        ListaSimetriaCompleta = ListaSimetriaCompleta.OrderBy(o => o.Terapia).ToList();
                         TabladatosAngulo.AddCell("Valor");
                         TabladatosAngulo.AddCell("Simetría angular");
                         TabladatosAngulo.AddCell("Terapia");

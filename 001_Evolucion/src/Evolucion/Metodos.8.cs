@@ -40,7 +40,7 @@ namespace Evolucion
                                                  (Terapia, consulta) => new { Terapia, consulta }).Where(x => x.Terapia.IdPaciente == int.Parse(idPacienteSeleccionado) && x.Terapia.IdTerapia > int.Parse(rangoInferior) && x.Terapia.IdTerapia < int.Parse(rangoSuperior) && x.Terapia.TipoTerapia == tipoTerapia).OrderBy(x => x.consulta.IdTerapia).ThenBy(x => x.Terapia.IdTerapia);
                 // Distinct collapses rows the join repeated with identical values, so a sample is
                 // not counted twice in a session.
-                var consulta2 = consulta1.Select(c => new { c.Terapia.IdTerapia, c.consulta.IdMuestra, c.consulta.PosicionX, c.consulta.PosicionY, c.consulta.PuntoDeseadoX, c.consulta.PuntoDeseadoY, c.consulta.Tiempo, c.Terapia.IdPaciente, c.consulta.FuerzaX, c.consulta.FuerzaY, c.consulta.FuerzaAsistiva, c.consulta.VelocidadX, c.consulta.VelocidadY, c.Terapia.Fecha }).Distinct().ToList();
+                var consulta2 = consulta1.Select(c => new { c.Terapia.IdTerapia, c.consulta.IdMuestra, c.consulta.PosicionX, c.consulta.PosicionY, c.consulta.PuntoDeseadoX, c.consulta.PuntoDeseadoY, c.consulta.Tiempo, c.Terapia.IdPaciente, c.consulta.FuerzaX, c.consulta.FuerzaY, c.consulta.FuerzaAsistiva, c.consulta.VelocidadX, c.consulta.VelocidadY, c.Terapia.Fecha }).Distinct().OrderBy(o => o.IdMuestra).ToList();
                 var consulta3 = consulta2.OrderBy(o => o.IdTerapia).ToList();
                 // First throws on an empty result, which lands in the catch.
                 int terapiaanterior = consulta3.First().IdTerapia;
