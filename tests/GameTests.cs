@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Modelo;
@@ -141,15 +143,33 @@ namespace Tests
         }
 
         [Fact]
-        public void TheF1HardwareKeyTurnsOnAutoAttack()
+        public void ARestartStartsTheGroupsOfTheGameFileFullAsTheStartDoes()
         {
             var juego = new Juego(new ManejadorGrafico(), "Ana");
-            HButtons botones = FormHandlers.Field<HButtons>(juego, "botones");
-            IntPtr ventana = FormHandlers.Field<myMessageWindow>(botones, "messageWindow").Hwnd;
+            var partida = new Thread(juego.Run) { IsBackground = true };
+            partida.Start();
+            Assert.True(Esperar(() => FormHandlers.Field<ArrayList>(juego, "grupoAnimales").Count > 0));
+            typeof(Juego).GetField("jugando", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(juego, false);
+            partida.Join();
+            typeof(Juego).GetMethod("Pausar", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(juego, null);
+            typeof(Juego).GetMethod("ResetearJuego", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(juego, null);
 
-            var mensaje = Microsoft.WindowsCE.Forms.Message.Create(ventana, myMessageWindow.WM_HOTKEY, (IntPtr)keyIDList.F_1, IntPtr.Zero);
-            Microsoft.WindowsCE.Forms.MessageWindow.SendMessage(ref mensaje);
-            Assert.True(juego.autoAtaque);
+            var grupos = FormHandlers.Field<Hashtable>(juego, "tablaManejadoresId").Values.Cast<ManejadorGrupoClase>()
+                .Select(m => m.Grupo).Where(g => g != null).ToList();
+            Assert.Equal(7, grupos.Count);
+            Assert.All(grupos, g => Assert.Equal(g.Cantidad * g.SaciedadUnidad, g.NivelSaciedadActual));
+        }
+
+        [Fact]
+        public void TheF1HardwareKeyTurnsOnAutoAttack()
+        {
+            var pantalla = new ManejadorGrafico();
+            var juego = new Juego(pantalla, "Ana");
+            pantalla.Show();
+            // F1 is pressed over the game's window, as at this machine's keyboard.
+            Process.Start("xdotool", "mousemove --sync 100 100 key F1").WaitForExit();
+            Assert.True(Esperar(() => { Application.DoEvents(); return juego.autoAtaque; }));
+            pantalla.Close();
         }
     }
 }

@@ -988,7 +988,7 @@ namespace Test
 					tmp.Grupo.PosicionXAbs = datos.GruposClase[j].posicionXAbs;
 					tmp.Grupo.PosicionYAbs = datos.GruposClase[j].posicionYAbs;
 					// Niveles de saciedad y evolución
-					tmp.Grupo.NivelSaciedadActual = datos.GruposClase[j].saciedad;
+					tmp.Grupo.NivelSaciedadActual = datos.GruposClase[j].saciedad < 0 ? tmpg.Cantidad * tmpg.SaciedadUnidad : datos.GruposClase[j].saciedad;
 					tmp.Grupo.NivelEvolucionActual = datos.GruposClase[j].evolucion;
 					
 					if(datos.GruposClase[j].atacado.Equals("True"))

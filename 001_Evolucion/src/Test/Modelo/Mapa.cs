@@ -104,14 +104,21 @@ namespace Modelo
 
         /// <summary>
         /// Mode 1 is the plain panel, 3 the panel of a multiple selection; 2 (one group) and 4
-        /// (a nest) leave the photo drawn before them uncovered.
+        /// (a nest) paint the panel around the images drawn before them (the 80x60 photo, and the
+        /// nest's 20x20 image), where ManejadorGrafico puts them.
         /// </summary>
         public void Draw(Graphics g, int modo)
         {
             var panel = new Rectangle(0, def.LugarMenuY, def.TamanoPantallaX, 320 - def.LugarMenuY);
-            if (modo == 1 || modo == 3)
+            using (var fondo = new Region(panel))
             {
-                g.FillRectangle(Brushes.Beige, panel);
+                if (modo == 2) fondo.Exclude(new Rectangle(-24, def.LugarMenuY + 17, 80, 60));
+                if (modo == 4)
+                {
+                    fondo.Exclude(new Rectangle(4, def.LugarMenuY + 17, 20, 20));
+                    fondo.Exclude(new Rectangle(90, def.LugarMenuY + 27, 80, 60));
+                }
+                g.FillRegion(Brushes.Beige, fondo);
             }
             g.DrawRectangle(Pens.SaddleBrown, panel.X, panel.Y, panel.Width - 1, panel.Height - 1);
             Boton(g, Salir(), "X");
