@@ -161,6 +161,44 @@ namespace Tests
         }
 
         [Fact]
+        public void AFedGroupGoesOnEvolvingAfterAPause()
+        {
+            var grupo = new GrupoClase(Especie.PezBasico, 10, 50, 50, 1, mapa);
+            ManejadorGrupoClase manejador = Manejador(grupo);
+            Assert.True(Esperar(() => grupo.NivelEvolucionActual > 0));
+            manejador.Pausa();
+            Thread.Sleep(100);
+            manejador.Despausa();
+            int nivel = grupo.NivelEvolucionActual;
+
+            Assert.True(Esperar(() => grupo.NivelEvolucionActual > nivel));
+        }
+
+        [Fact]
+        public void ADragWithAutoAttackOnSelectsTheOwnGroupsItCovers()
+        {
+            var pantalla = new ManejadorGrafico();
+            var juego = new Juego(pantalla, "Ana");
+            pantalla.Show();
+            var partida = new Thread(juego.Run) { IsBackground = true };
+            partida.Start();
+            Assert.True(Esperar(() => FormHandlers.Field<ArrayList>(juego, "grupoAnimales").Count > 0));
+            juego.autoAtaque = true;
+            // Groups 0 and 1 of the game file stand at 60,60 and 110,90 of the map, seen from 1,1.
+            foreach (string paso in new[] { "mousemove --sync 40 40 mousedown 1", "mousemove --sync 41 41", "mousemove --sync 140 120", "mouseup 1" })
+            {
+                Process.Start("xdotool", paso).WaitForExit();
+                for (int i = 0; i < 20; i++) { Application.DoEvents(); Thread.Sleep(10); }
+            }
+
+            Assert.Equal(2, pantalla.TablaManejadoresIdSeleccionTmp.Count);
+            typeof(Juego).GetField("jugando", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(juego, false);
+            partida.Join();
+            typeof(Juego).GetMethod("Pausar", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(juego, null);
+            pantalla.Close();
+        }
+
+        [Fact]
         public void TheF1HardwareKeyTurnsOnAutoAttack()
         {
             var pantalla = new ManejadorGrafico();

@@ -579,6 +579,8 @@ namespace Test
 					{
 						if(multipleSeleccion)
 						{
+							// A drag selects as it does without auto-attack.
+							autoAtaque = false;
 							// The rectangle is normalised to a positive size, for example an
 							// anchor at 100 with width -40 becomes an anchor at 60 with width 40.
 							if(mFSX < 0)

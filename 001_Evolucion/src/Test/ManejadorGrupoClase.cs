@@ -89,6 +89,7 @@ namespace Test
                                         // timer effectively idle until Evolucionando turns true
                                         // and the loop below sets the real FrecuenciaEvolucion.
                                         timerEvolucion = new System.Threading.Timer(timerDelegateEvolucion, null, 10000000, 10000000);
+                                        flagEvolucion = true;
                                     }
                                     if (grupo.Equipo == 2)
                                     {
@@ -143,6 +144,7 @@ namespace Test
                                         timerMortalidad = new System.Threading.Timer(timerDelegateMortalidad, null, grupo.FrecuenciaMortalidad, grupo.FrecuenciaMortalidad);
                                         timerSaciedad = new System.Threading.Timer(timerDelegateSaciedad, null, grupo.FrecuenciaDismSaciedad, grupo.FrecuenciaDismSaciedad);
                                         timerEvolucion = new System.Threading.Timer(timerDelegateEvolucion, null, 10000000, 10000000);
+                                        flagEvolucion = true;
                                     }
                                     if (grupo.Equipo == 2)
                                     {
@@ -209,9 +211,9 @@ namespace Test
                                 {
                                     if (grupo.Evolucionando)
                                     {
-                                        // flagEvolucion is a one-shot latch, so the evolution
-                                        // period is set once when evolution starts rather than
-                                        // restarted on every pass.
+                                        // flagEvolucion is re-armed wherever the timer is created
+                                        // parked, so the evolution period is set once per timer
+                                        // when evolution starts rather than on every pass.
                                         if (flagEvolucion)
                                         {
                                             timerEvolucion.Change(grupo.FrecuenciaEvolucion, grupo.FrecuenciaEvolucion);
