@@ -60,6 +60,27 @@ namespace Tests
             return manejador;
         }
 
+        /// <summary>
+        /// The game loop on its own thread, as Intro starts it, once its groups are on the board.
+        /// </summary>
+        private static Thread Jugar(Juego juego)
+        {
+            var partida = new Thread(juego.Run) { IsBackground = true };
+            partida.Start();
+            Assert.True(Esperar(() => FormHandlers.Field<ArrayList>(juego, "grupoAnimales").Count > 0));
+            return partida;
+        }
+
+        /// <summary>
+        /// Ends the game loop, then pauses every manager so its timers end.
+        /// </summary>
+        private static void Parar(Juego juego, Thread partida)
+        {
+            typeof(Juego).GetField("jugando", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(juego, false);
+            partida.Join();
+            typeof(Juego).GetMethod("Pausar", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(juego, null);
+        }
+
         [Fact]
         public void TheStartScreenListsThePlayersOfTheGameFile()
         {
@@ -146,12 +167,8 @@ namespace Tests
         public void ARestartStartsTheGroupsOfTheGameFileFullAsTheStartDoes()
         {
             var juego = new Juego(new ManejadorGrafico(), "Ana");
-            var partida = new Thread(juego.Run) { IsBackground = true };
-            partida.Start();
-            Assert.True(Esperar(() => FormHandlers.Field<ArrayList>(juego, "grupoAnimales").Count > 0));
-            typeof(Juego).GetField("jugando", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(juego, false);
-            partida.Join();
-            typeof(Juego).GetMethod("Pausar", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(juego, null);
+            Thread partida = Jugar(juego);
+            Parar(juego, partida);
             typeof(Juego).GetMethod("ResetearJuego", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(juego, null);
 
             var grupos = FormHandlers.Field<Hashtable>(juego, "tablaManejadoresId").Values.Cast<ManejadorGrupoClase>()
@@ -180,9 +197,7 @@ namespace Tests
             var pantalla = new ManejadorGrafico();
             var juego = new Juego(pantalla, "Ana");
             pantalla.Show();
-            var partida = new Thread(juego.Run) { IsBackground = true };
-            partida.Start();
-            Assert.True(Esperar(() => FormHandlers.Field<ArrayList>(juego, "grupoAnimales").Count > 0));
+            Thread partida = Jugar(juego);
             juego.autoAtaque = true;
             // Groups 0 and 1 of the game file stand at 60,60 and 110,90 of the map, seen from 1,1.
             foreach (string paso in new[] { "mousemove --sync 40 40 mousedown 1", "mousemove --sync 41 41", "mousemove --sync 140 120", "mouseup 1" })
@@ -192,9 +207,7 @@ namespace Tests
             }
 
             Assert.Equal(2, pantalla.TablaManejadoresIdSeleccionTmp.Count);
-            typeof(Juego).GetField("jugando", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(juego, false);
-            partida.Join();
-            typeof(Juego).GetMethod("Pausar", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(juego, null);
+            Parar(juego, partida);
             pantalla.Close();
         }
 
