@@ -29,7 +29,7 @@ namespace Tests
                 FormHandlers.Field<ComboBox>(form, "CbRangoTerapiaSuperior").SelectedIndex = 3;
                 FormHandlers.Field<ComboBox>(form, "cbTipoGrafico").SelectedIndex = 0;
                 FormHandlers.Raise(form, "BotonCargarGrafica_Click_1");
-                Assert.Equal(2, ((System.Collections.IList)FormHandlers.Field<Chart>(form, "GrafTrayectoria").DataSource).Count);
+                Assert.Equal(4, ((System.Collections.IList)FormHandlers.Field<Chart>(form, "GrafTrayectoria").DataSource).Count);
             }
         }
     }

@@ -97,14 +97,14 @@ namespace Tests
         }
 
         [Fact]
-        public void EachOfTheNineMetricsDrawsItsChart()
+        public void EachOfTheNineMetricsDrawsEverySessionFromTheLowerToTheUpperBound()
         {
             for (int id = 1; id <= 6; id++) Session(id, 2, 4600, 10 * id);
             Choose(1, 6);
             foreach (Grafica grafica in Metricas)
             {
                 chart.DataSource = null;
-                Assert.NotEmpty(Draw(grafica, 2));
+                Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, Draw(grafica, 2).Select(r => r.Terapia));
                 Assert.NotEmpty(chart.Series);
             }
         }
@@ -145,10 +145,10 @@ namespace Tests
             string text = Text(pdf);
             Assert.Contains(" Paciente 1/Marcador / Terapia tipo 2|", text);
             Assert.Contains("Primero|30|2|", text);
-            Assert.Contains("Último|20|5|", text);
-            Assert.Contains("Máximo|40|4|", text);
+            Assert.Contains("Último|50|6|", text);
+            Assert.Contains("Máximo|50|6|", text);
             Assert.Contains("Mínimo|10|3|", text);
-            Assert.Contains(" Puntuación media: 25|", text);
+            Assert.Contains(" Puntuación media: 30|", text);
             Assert.Contains(" Paciente 1/Media y desviación / Terapia tipo 2|", text);
             Assert.Contains(" Media de desviación: ", text);
             Assert.Equal(2, Regex.Matches(text, "<image>").Count);
@@ -156,23 +156,23 @@ namespace Tests
         }
 
         [Fact]
-        public void ScoresComeFromTheSessionsStrictlyInsideTheRangeOfTheChosenTypeWithAScore()
+        public void ScoresComeFromTheSessionsOfTheRangeOfTheChosenTypeWithAScore()
         {
-            int[] tipos = { 2, 2, 1, 2, 2, 2, 2 }, marcadores = { 10, 20, 30, 40, 0, 60, 70 };
-            for (int id = 1; id <= 7; id++) Session(id, tipos[id - 1], 10, marcadores[id - 1]);
+            int[] tipos = { 2, 2, 1, 2, 2, 2, 2, 2 }, marcadores = { 10, 20, 30, 40, 0, 60, 70, 80 };
+            for (int id = 1; id <= 8; id++) Session(id, tipos[id - 1], 10, marcadores[id - 1]);
             Choose(2, 7);
-            Assert.Equal(new[] { 4, 6 }, Draw(Metodos.graficaMarcador, 2).Select(r => r.Terapia));
-            Assert.Equal(new[] { 40, 60 }, Draw(Metodos.graficaMarcador, 2).Select(r => r.Marcador));
+            Assert.Equal(new[] { 2, 4, 6, 7 }, Draw(Metodos.graficaMarcador, 2).Select(r => r.Terapia));
+            Assert.Equal(new[] { 20, 40, 60, 70 }, Draw(Metodos.graficaMarcador, 2).Select(r => r.Marcador));
         }
 
         [Fact]
-        public void SessionsWithoutEnoughSamplesAreLeftOutAndTheLastOneOnlyClosesTheOneBefore()
+        public void SessionsWithoutEnoughSamplesAreLeftOut()
         {
             int[] muestras = { 4600, 4600, 2600, 2400, 4600, 4600, 10 };
             for (int id = 1; id <= 7; id++) Session(id, 2, muestras[id - 1], 10);
             Choose(1, 7);
-            Assert.Equal(new[] { 2, 3, 5 }, Draw(Metodos.graficaMedia, 2).Select(r => r.Terapia));
-            Assert.Equal(new[] { 2, 5 }, Draw(Metodos.graficaEvolucionFuerza, 2).Select(r => r.Terapia));
+            Assert.Equal(new[] { 1, 2, 3, 5, 6 }, Draw(Metodos.graficaMedia, 2).Select(r => r.Terapia));
+            Assert.Equal(new[] { 1, 2, 5, 6 }, Draw(Metodos.graficaEvolucionFuerza, 2).Select(r => r.Terapia));
         }
 
         [Fact]
@@ -193,7 +193,7 @@ namespace Tests
             for (int id = 1; id <= 5; id++) Session(id, 2, 2600, 10, mirrored: true);
             Choose(1, 5);
             List<Series> filas = Draw(Metodos.graficaSimetriaVA, 2);
-            Assert.Equal(2, filas.Count);
+            Assert.Equal(5, filas.Count);
             Assert.All(filas, r => Assert.Equal(new[] { 99f, 99f, 99f, 99f }, new[] { r.MediaX, r.MediaY, r.Angulo, r.Magnitud }));
         }
 
@@ -214,11 +214,13 @@ namespace Tests
             int[] lags = { 0, 6, 2, 10, 0, 0 }, muestras = { 2600, 3800, 4200, 4600, 2600, 2600 };
             for (int id = 1; id <= 6; id++) LaggedSession(id, 4600, lags[id - 1]);
             for (int id = 7; id <= 12; id++) Session(id, 2, muestras[id - 7], 10);
-            Choose(1, 6);
+            Choose(2, 5);
             Series error = Draw(Metodos.graficaError, 2).First(), direccional = Draw(Metodos.graficaDireccional, 2).First();
+            Series media = Draw(Metodos.graficaMedia, 2).First();
             Assert.Contains("Error en Y|Número de terapía|Fecha|Primero|" + error.ErrorY + "|2|", Report(Metodos.graficaError));
             Assert.Contains("direccional Y|Terapia|Fecha|Primero|" + direccional.MediaY + "|2|", Report(Metodos.graficaDireccional));
-            Choose(7, 12);
+            Assert.Contains("Desviación|Número de terapía|Fecha|Primero|" + media.Desviacion + "|2|", Report(Metodos.graficaMedia));
+            Choose(8, 11);
             Series simetria = Draw(Metodos.graficaSimetriaVA, 2).First();
             Assert.Contains("Simetría angular|Terapia|Fecha|Primero|" + simetria.Angulo + "|8|", Report(Metodos.graficaSimetriaVA));
         }

@@ -34,8 +34,8 @@ namespace Evolucion
 				string rangoSuperior = CbRangoTerapiaSuperior.SelectedValue.ToString();
 				string rangoInferior = cbRangoTerapiaInferior.SelectedValue.ToString();
 				int tipoTerapia = ValorTipoTerapia;
-				// Both range bounds are exclusive, so the therapies chosen as the lower and upper
-				// limits are left out. Rows are sorted by IdMuestra in the database, then
+				// Both range bounds are inclusive, so the therapies chosen as the lower and upper
+				// limits are read too. Rows are sorted by IdMuestra in the database, then
 				// re-sorted in memory by IdTerapia, because the loop expects each therapy's rows
 				// to arrive together.
 				var muestras = (from h in bd.Muestra.Join(bd.TerapiaBM, (Muestra consulta) => consulta.IdTerapia, (TerapiaBM Terapia) => Terapia.IdTerapia, (Muestra consulta, TerapiaBM Terapia) => new
@@ -43,7 +43,7 @@ namespace Evolucion
 						consulta = consulta,
 						Terapia = Terapia
 					})
-					where h.Terapia.IdPaciente == int.Parse(idPacienteSeleccionado) && h.Terapia.IdTerapia > int.Parse(rangoInferior) && h.Terapia.IdTerapia < int.Parse(rangoSuperior) && h.Terapia.TipoTerapia == tipoTerapia
+					where h.Terapia.IdPaciente == int.Parse(idPacienteSeleccionado) && h.Terapia.IdTerapia >= int.Parse(rangoInferior) && h.Terapia.IdTerapia <= int.Parse(rangoSuperior) && h.Terapia.TipoTerapia == tipoTerapia
 					orderby h.consulta.IdMuestra
 					select new
 					{
@@ -85,14 +85,16 @@ namespace Evolucion
 				float desviacion = 0f;
 				List<double> distancias = new List<double>();
 				int muestrasLeidas = 0;
-				foreach (var muestra in muestras)
+				// The null row after the last one closes the last therapy, as a row of another
+				// therapy closes each one before it.
+				foreach (var muestra in muestras.Append(null))
 				{
 					// The first five rows overall are skipped. After a therapy change,
 					// muestrasLeidas is set to 1 and then incremented, so the row that caused the
 					// change and the next three rows are also left out of the statistics.
 					if (muestrasLeidas > 4)
 					{
-						if (terapiaActual == muestra.IdTerapia)
+						if (terapiaActual == muestra?.IdTerapia)
 						{
 							fecha = muestra.Fecha.ToString();
 							posicionX = float.Parse(muestra.PosicionX.ToString());
@@ -153,7 +155,7 @@ namespace Evolucion
 							sumaDistancias = 0f;
 							distancias.Clear();
 							contador = 0;
-							terapiaActual = muestra.IdTerapia;
+							terapiaActual = muestra?.IdTerapia ?? terapiaActual;
 							muestrasLeidas = 1;
 						}
 					}
@@ -192,8 +194,7 @@ namespace Evolucion
 					GrafTrayectoria.ChartAreas["media"].AxisY.TitleForeColor = Color.Fuchsia;
 					GrafTrayectoria.Titles.Clear();
 					GrafTrayectoria.Titles.Add("Media y desviación");
-					// terapiaActual holds the therapy that was being read when the loop ended.
-					string subtitulo = "Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " Rango = Desde " + seriesOrdenadas.First().Terapia + " hasta " + terapiaActual;
+					string subtitulo = "Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " Rango = Desde " + seriesOrdenadas.First().Terapia + " hasta " + seriesOrdenadas.Last().Terapia;
 					GrafTrayectoria.Titles.Add(subtitulo);
 					if (GenerarGrafico)
 					{
@@ -255,6 +256,9 @@ namespace Evolucion
 						Paragraph parrafoResumen = new Paragraph(resumen);
 						parrafoResumen.Alignment = 1;
 						Informe.Add(parrafoResumen);
+						// Back in therapy order, so the deviation table's first and last rows show the
+						// first and last therapy.
+						seriesOrdenadas = seriesOrdenadas.OrderBy((Series u) => u.Terapia).ToList();
 						tablaDesviacion.AddCell("Valor");
 						tablaDesviacion.AddCell("Desviación");
 						tablaDesviacion.AddCell("Número de terapía");

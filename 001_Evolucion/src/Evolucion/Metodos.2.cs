@@ -23,13 +23,13 @@ namespace Evolucion
                 string rangoInferior = cbRangoTerapiaInferior.SelectedValue.ToString();
                 int tipoTerapia = ValorTipoTerapia;
 
-                // Session bounds are exclusive on both ends: only IdTerapia strictly between the
-                // lower and upper combo values is read. Rows are ordered by IdMuestra first, so
+                // Session bounds are inclusive on both ends: IdTerapia from the lower to the upper
+                // combo value is read. Rows are ordered by IdMuestra first, so
                 // the loop below treats each run of consecutive rows with the same IdTerapia as
                 // one session.
                 var ConjuntoTerapias = bd.Muestra.Join(bd.TerapiaBM, m => m.IdTerapia, Terapia => Terapia.IdTerapia,
                     (m, Terapia) => new { m, Terapia }).Where(h => h.Terapia.IdPaciente == int.Parse(idPacienteSeleccionado) &&
-                    h.Terapia.IdTerapia > int.Parse(rangoInferior) && h.Terapia.IdTerapia < int.Parse(rangoSuperior) && h.Terapia.TipoTerapia == tipoTerapia).OrderBy(h => h.m.IdMuestra).ThenBy(h => h.Terapia.IdTerapia).Select(h => new
+                    h.Terapia.IdTerapia >= int.Parse(rangoInferior) && h.Terapia.IdTerapia <= int.Parse(rangoSuperior) && h.Terapia.TipoTerapia == tipoTerapia).OrderBy(h => h.m.IdMuestra).ThenBy(h => h.Terapia.IdTerapia).Select(h => new
                 {
                     h.Terapia.IdTerapia,
                     h.m.IdMuestra,
@@ -64,7 +64,9 @@ namespace Evolucion
                 int NumeroMuestras = 0;
                 float SumaErrorX = 0, SumaErrorY = 0, ErrorX, ErrorY;
                 int inicial=0;
-                foreach (var item in ConjuntoTerapias)
+                // The null row after the last one closes the last session, as a row of another
+                // session closes each one before it.
+                foreach (var item in ConjuntoTerapias.Append(null))
                 {
                     // The first rows of the set and of every new session are skipped. inicial
                     // restarts at 1 on a session change and is incremented at the end of each
@@ -76,7 +78,7 @@ namespace Evolucion
                         // Only rows of the current session accumulate error. The first row with a
                         // different IdTerapia closes the session, and that row contributes nothing
                         // itself.
-                        if (IdTerapiaPrimera == item.IdTerapia)
+                        if (IdTerapiaPrimera == item?.IdTerapia)
                         {
                             // For type 2 the expected point is measured back from the largest
                             // target value; for other types it is measured forward from the
@@ -158,7 +160,7 @@ namespace Evolucion
                                 }
                                 // The row that triggered the change becomes the first row of the
                                 // next session, but the skip counter means it is not measured.
-                                IdTerapiaPrimera = item.IdTerapia;
+                                IdTerapiaPrimera = item?.IdTerapia ?? IdTerapiaPrimera;
                                 inicial = 1;
                             }
                             else
@@ -166,7 +168,7 @@ namespace Evolucion
                                 SumaErrorX = 0;
                                 SumaErrorY = 0;
                                 NumeroMuestras = 0;
-                                IdTerapiaPrimera = item.IdTerapia;
+                                IdTerapiaPrimera = item?.IdTerapia ?? IdTerapiaPrimera;
                                 inicial = 1;
                             }
                             
@@ -175,9 +177,6 @@ namespace Evolucion
                     }
                     inicial++;
                 }
-                // The last session in the range is never closed by a following row, so it never
-                // reaches Datos. IdTerapiaPrimera ends up holding that unplotted session's id,
-                // which is what the subtitle prints as the upper bound.
                 Datos = Datos.OrderBy(u => u.Terapia).ToList();
                 if (Datos.Any())
                 {
@@ -221,7 +220,7 @@ namespace Evolucion
                     GrafTrayectoria.Titles.Clear();
                     GrafTrayectoria.Titles.Add("Error Cometido");
 
-                    String se = "Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " Rango = Desde " + Datos.First().Terapia + " hasta " + IdTerapiaPrimera;
+                    String se = "Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " Rango = Desde " + Datos.First().Terapia + " hasta " + Datos.Last().Terapia;
 
                     GrafTrayectoria.Titles.Add(se);
                     if (GenerarGrafico)

@@ -25,13 +25,13 @@ namespace Evolucion
             int tipoTerapia = ValorTipoTerapia;
             string rangoInferior = cbRangoTerapiaInferior.SelectedValue.ToString();
             // The query is deferred and runs against the database both at First() and again in the
-            // foreach. The results are ordered by sample, and the range bounds are exclusive on
+            // foreach. The results are ordered by sample, and the range bounds are inclusive on
             // both ends.
             var XMuestraMediaMedidas = (
             from Terapia in bd.TerapiaBM
             join m in bd.Muestra on Terapia.IdTerapia equals m.IdTerapia
             orderby m.IdMuestra, Terapia.IdTerapia
-            where Terapia.IdPaciente == int.Parse(idPacienteSeleccionado) && Terapia.IdTerapia > int.Parse(rangoInferior) && Terapia.IdTerapia < int.Parse(rangoSuperior) &&
+            where Terapia.IdPaciente == int.Parse(idPacienteSeleccionado) && Terapia.IdTerapia >= int.Parse(rangoInferior) && Terapia.IdTerapia <= int.Parse(rangoSuperior) &&
             Terapia.TipoTerapia == tipoTerapia
             select new
             {
@@ -53,14 +53,16 @@ namespace Evolucion
             float velocidad = 0;
             int cont = 0;
             List<Series> Lista = new List<Series>();
-            foreach (var dato in XMuestraMediaMedidas)
+            // The null row after the last one closes the last session, as a row of another
+            // session closes each one before it.
+            foreach (var dato in XMuestraMediaMedidas.AsEnumerable().Append(null))
             {
                 // Skips the first five rows of the query. After each session change, cont is reset
                 // to 1 and then incremented, so the row that starts a new session and the three
                 // rows after it are also left out of that session's average.
                 if (cont > 4)
                 {
-                    if (id == dato.IdTerapia)
+                    if (id == dato?.IdTerapia)
                     {
                         fecha = dato.Fecha.ToString();
                         VelocidadX = float.Parse(dato.VelocidadX.ToString());
@@ -90,14 +92,14 @@ namespace Evolucion
                             });
                             // The current row already belongs to the next session, so grouping
                             // continues from its IdTerapia.
-                            id = dato.IdTerapia;
+                            id = dato?.IdTerapia ?? id;
                             contador = 0;
                             cont = 1;
                         }
                         else
                         {
                             media = 0;
-                            id = dato.IdTerapia;
+                            id = dato?.IdTerapia ?? id;
                             contador = 0;
                             cont = 1;
                         }
@@ -136,9 +138,7 @@ namespace Evolucion
                 
                 GrafTrayectoria.Titles.Clear();
                 GrafTrayectoria.Titles.Add("Facilidad de movimiento");
-                // After the loop, id holds the last session id that was read, which is not
-                // necessarily the last session that was charted.
-                string str = "Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " Rango = Desde " + Lista.First().Terapia + " hasta "+id;
+                string str = "Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " Rango = Desde " + Lista.First().Terapia + " hasta "+Lista.Last().Terapia;
                 GrafTrayectoria.Titles.Add(str);
                 if (GenerarGrafico)
                 {

@@ -20,10 +20,10 @@ namespace Evolucion
                 var rangoInferior = cbRangoTerapiaInferior.SelectedValue.ToString();
                 var tipoTerapia = ValorTipoTerapia;
 
-                // Both range bounds are exclusive, so sessions whose id equals the lower or upper
-                // selection are never included. Rows are also filtered by patient and therapy
+                // Both range bounds are inclusive, so sessions whose id equals the lower or upper
+                // selection are included. Rows are also filtered by patient and therapy
                 // type.
-                var Muestras = from Terapia in bd.TerapiaBM join consulta in bd.Muestra on Terapia.IdTerapia equals consulta.IdTerapia where Terapia.IdPaciente == int.Parse(idPacienteSeleccionado) && Terapia.IdTerapia > int.Parse(rangoInferior) && Terapia.IdTerapia < int.Parse(rangoSuperior) && Terapia.TipoTerapia == tipoTerapia orderby consulta.IdTerapia select new
+                var Muestras = from Terapia in bd.TerapiaBM join consulta in bd.Muestra on Terapia.IdTerapia equals consulta.IdTerapia where Terapia.IdPaciente == int.Parse(idPacienteSeleccionado) && Terapia.IdTerapia >= int.Parse(rangoInferior) && Terapia.IdTerapia <= int.Parse(rangoSuperior) && Terapia.TipoTerapia == tipoTerapia orderby consulta.IdTerapia select new
                                {
                                    Terapia.IdTerapia,
                                    consulta.IdMuestra,
@@ -85,7 +85,9 @@ namespace Evolucion
 
                 int muestra = 0;
                 int entra = 0;
-                foreach (var r in Resultado)
+                // The null row after the last one closes the last session, as a row of another
+                // session closes each one before it.
+                foreach (var r in Resultado.Append(null))
                 {
                     // Rows are skipped while entra is 4 or less. This drops the first five rows of
                     // the query. After a reset, entra becomes 2 at the end of that pass, so the
@@ -94,7 +96,7 @@ namespace Evolucion
                     {
                         // A session is only analysed when a row from a different session arrives.
                         // Until then its rows are only accumulated.
-                        if (numTerapia == r.IdTerapia)
+                        if (numTerapia == r?.IdTerapia)
                         {
                             fecha = r.Fecha.ToString();
                             // Tiempo must have at least three ':'-separated numeric fields, or
@@ -199,7 +201,7 @@ namespace Evolucion
                                 tiempos.Clear();
                                 // The current row starts the next session, but it is not added to
                                 // the buffers.
-                                numTerapia = r.IdTerapia;
+                                numTerapia = r?.IdTerapia ?? numTerapia;
                                 entra = 1;
                                 muestra = 0;
                                 minuto = 0;
@@ -216,7 +218,7 @@ namespace Evolucion
                                 tiempos.Clear();
                                 entra = 1;
                                 muestra = 0;
-                                numTerapia = r.IdTerapia;
+                                numTerapia = r?.IdTerapia ?? numTerapia;
                                 minuto = 0;
                                 numMuestras = 0;
                                 segundos = 0;
@@ -257,9 +259,7 @@ namespace Evolucion
 
                     GrafTrayectoria.Titles.Clear();
                     GrafTrayectoria.Titles.Add("Tiempo de reacción");
-                    // The upper bound shown is the last session id read, which may not be one of
-                    // the charted sessions.
-                    var ruta = ("Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " Rango = Desde " + series.First().Terapia + " hasta " + numTerapia);
+                    var ruta = ("Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " Rango = Desde " + series.First().Terapia + " hasta " + series.Last().Terapia);
                     GrafTrayectoria.Titles.Add(ruta);
                     
                     if (GenerarGrafico)

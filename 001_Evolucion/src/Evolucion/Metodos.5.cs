@@ -24,14 +24,14 @@ namespace Evolucion
                 string rangoInferior = (((ComboBox)cbRangoTerapiaInferior).SelectedValue.ToString());
                 int tipoTerapia =  ValorTipoTerapia;
 
-                // Only therapies strictly between the two selected ids are taken, since both
-                // bounds are exclusive. Rows come back ordered by sample id so that each therapy's
+                // Only therapies from the lower to the upper selected id are taken, since both
+                // bounds are inclusive. Rows come back ordered by sample id so that each therapy's
                 // points are in recording order.
                 var Trayectoria = from Terapia in bd.TerapiaBM
                                   join m in bd.Muestra on (Int32?)Terapia.IdTerapia equals m.IdTerapia
                                   where Terapia.IdPaciente == Int32.Parse(idPacienteSeleccionado) &&
-                                 Terapia.IdTerapia > Int32.Parse(rangoInferior) &&
-                                 Terapia.IdTerapia < Int32.Parse(rangoSuperior) &&
+                                 Terapia.IdTerapia >= Int32.Parse(rangoInferior) &&
+                                 Terapia.IdTerapia <= Int32.Parse(rangoSuperior) &&
                                  Terapia.TipoTerapia == tipoTerapia
                                   orderby m.IdMuestra, Terapia.IdTerapia
                                   select new
@@ -86,9 +86,8 @@ namespace Evolucion
                 int iteracion = 0;
 
                 // A therapy's counts are only closed when a row with a different IdTerapia
-                // arrives. So the samples of the last therapy in the list are never turned into an
-                // entry of ListaSeries.
-                foreach (var Posicion in ListaTemblorPaciente)
+                // arrives. The null row after the last one closes the last therapy.
+                foreach (var Posicion in ListaTemblorPaciente.Append(null))
                 {
                     // The first five rows (iteracion 0 to 4) are skipped. After a therapy change
                     // iteracion restarts at 2, so the triggering row plus the next three rows of
@@ -96,7 +95,7 @@ namespace Evolucion
                     if (iteracion > 4)
                     {
                         //Si el id es igual al que estamos calculando
-                        if (IdTerapiaParcial == Posicion.IdTerapia)
+                        if (IdTerapiaParcial == Posicion?.IdTerapia)
                         {
                             Fecha = Posicion.Fecha.ToString();
 
@@ -148,9 +147,9 @@ namespace Evolucion
                                         + Math.Pow(TrayectoriaYProgramada[contador + 1] - TrayectoriaYProgramada[contador], 2))));
                                 }
                                 // A stop is counted when a non-zero step is followed by a zero
-                                // step, meaning a change from moving to still. The bound of n - 3
-                                // leaves the last pair of steps unchecked.
-                                for (int contador = 0; contador < contadorIteraciones - 3; contador++)
+                                // step, meaning a change from moving to still. The n - 1 steps
+                                // give n - 2 pairs.
+                                for (int contador = 0; contador < contadorIteraciones - 2; contador++)
                                 {
                                     if (velocidadRobotX[contador + 1] == 0 & velocidadRobotX[contador] != 0)
                                     {
@@ -185,7 +184,7 @@ namespace Evolucion
                                 velocidadRobotY.Clear();
                                 velocidadRobotX.Clear();
                                 //Inicializamos de nuevo calculando desde valores nuevos
-                                IdTerapiaParcial = Posicion.IdTerapia;
+                                IdTerapiaParcial = Posicion?.IdTerapia ?? IdTerapiaParcial;
                                 // Set to 1 so that the increment below brings it to 2 for the next
                                 // row.
                                 iteracion = 1;
@@ -204,7 +203,7 @@ namespace Evolucion
                                 velocidadRobotY.Clear();
                                 velocidadRobotX.Clear();
                                 //Inicializamos de nuevo calculando desde valores nuevos
-                                IdTerapiaParcial = Posicion.IdTerapia;
+                                IdTerapiaParcial = Posicion?.IdTerapia ?? IdTerapiaParcial;
                                 iteracion = 1;
                             }
                         }
@@ -253,10 +252,8 @@ namespace Evolucion
                     GrafTrayectoria.Titles.Clear();
                     GrafTrayectoria.Titles.Add("Número de temblores");
                     string SubtituloGrafico;
-                    // The upper bound shown is the therapy being read when the loop ended, which
-                    // is not among the charted entries.
                     SubtituloGrafico = "Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " +
-                        tipoTerapia + " Rango = Desde " + ListaSeries.First().Terapia + " hasta " + IdTerapiaParcial;
+                        tipoTerapia + " Rango = Desde " + ListaSeries.First().Terapia + " hasta " + ListaSeries.Last().Terapia;
 
                     GrafTrayectoria.Titles.Add(SubtituloGrafico);
                     if (GenerarGrafico)

@@ -32,7 +32,7 @@ namespace Evolucion
                                            join m in bd.Muestra
                                            on Terapia.IdTerapia equals m.IdTerapia
                                            where ((Terapia.IdPaciente == int.Parse(idPacienteSeleccionado)) &&
-                                           (Terapia.IdTerapia > int.Parse(rangoInferior) && Terapia.IdTerapia < int.Parse(rangoSuperior))
+                                           (Terapia.IdTerapia >= int.Parse(rangoInferior) && Terapia.IdTerapia <= int.Parse(rangoSuperior))
                                            && (Terapia.TipoTerapia == tipoTerapia))
                                            orderby m.IdMuestra, Terapia.IdTerapia
                                            //Si se necesita algun dato mas poner en el select el campo que haga falta
@@ -88,7 +88,9 @@ namespace Evolucion
 
                 int contador2 = 0;
 
-                foreach (var consulta in consultaDireccional)
+                // The null row after the last one closes the last therapy, as a row of another
+                // therapy closes each one before it.
+                foreach (var consulta in consultaDireccional.Append(null))
                 {
                     // The first rows of every therapy are skipped. For the first therapy, rows 0
                     // to 4 are ignored. After each change of therapy, contador2 becomes 1 and then
@@ -96,7 +98,7 @@ namespace Evolucion
                     // three rows of the new therapy are left out.
                     if (contador2 > 4)
                     {
-                        if (idTerapia == consulta.IdTerapia)
+                        if (idTerapia == consulta?.IdTerapia)
                         {
                             fecha = consulta.Fecha.ToString();
 
@@ -155,10 +157,10 @@ namespace Evolucion
 
                                 }
 
-                                // Integer arithmetic truncates the percentage, and the divisor is
-                                // the sample count, not the pair count. Example: 1800 agreeing
-                                // pairs out of 2600 samples gives 180000 / 2600 = 69.
-                                listSeriesDireccional.Add(new Series { MediaY = contadorSimetriaDireccionalY * 100 / contadorFor, MediaX = contadorSimetriaDireccionalX * 100 / contadorFor, Fecha = fecha, Terapia = idTerapia });
+                                // Integer arithmetic truncates the percentage of the contadorFor - 1
+                                // pairs. Example: 1800 agreeing pairs out of 2600 samples gives
+                                // 180000 / 2599 = 69.
+                                listSeriesDireccional.Add(new Series { MediaY = contadorSimetriaDireccionalY * 100 / (contadorFor - 1), MediaX = contadorSimetriaDireccionalX * 100 / (contadorFor - 1), Fecha = fecha, Terapia = idTerapia });
 
                                 // Counters and lists must be reset before the next therapy starts,
                                 // or its samples would mix with those of the previous therapy.
@@ -171,7 +173,7 @@ namespace Evolucion
                                 coordenadaReal2X.Clear();
                                 coordenadaDireccionalX.Clear();
                                 coordenadaDireccionalY.Clear();
-                                idTerapia = consulta.IdTerapia;
+                                idTerapia = consulta?.IdTerapia ?? idTerapia;
 
                                 contador2 = 1;
                             }
@@ -187,7 +189,7 @@ namespace Evolucion
                                 coordenadaReal2X.Clear();
                                 coordenadaDireccionalX.Clear();
                                 coordenadaDireccionalY.Clear();
-                                idTerapia = consulta.IdTerapia;
+                                idTerapia = consulta?.IdTerapia ?? idTerapia;
 
                                 contador2 = 1;
                             }
@@ -245,9 +247,8 @@ namespace Evolucion
 
                     GrafTrayectoria.Titles.Add("Simetría direccional en x y en y");
 
-                    // The range in the title runs from the first charted therapy to idTerapia.
-                    // idTerapia holds the id of the last therapy group the loop reached.
-                    string Titulo = "Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " " + "Rango = Desde " + listSeriesDireccional.First().Terapia + " " + "hasta " + idTerapia;
+                    // The range in the title runs from the first to the last charted therapy.
+                    string Titulo = "Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " " + "Rango = Desde " + listSeriesDireccional.First().Terapia + " " + "hasta " + listSeriesDireccional.Last().Terapia;
 
                     GrafTrayectoria.Titles.Add(Titulo);
                     //Generar pdf de los gráficos

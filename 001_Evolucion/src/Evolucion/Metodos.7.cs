@@ -32,8 +32,8 @@ namespace Evolucion
 
                 //Variables para consultar la informacion de los pacientes
                 string idPacienteSeleccionado = cbPaciente.SelectedValue.ToString();
-                // Both range bounds are exclusive in the query, so the sessions with exactly these
-                // ids are never included.
+                // Both range bounds are inclusive in the query, so the sessions with exactly these
+                // ids are included.
                 string rangoSuperior = CbRangoTerapiaSuperior.SelectedValue.ToString();
                 string rangoInferior = cbRangoTerapiaInferior.SelectedValue.ToString();
                 int tipoTerapia = ValorTipoTerapia;
@@ -41,7 +41,7 @@ namespace Evolucion
                 //Resultado de la consulta 
                 var consultar = bd.TerapiaBM.Join(bd.Muestra, Terapia => Terapia.IdTerapia, m => m.IdTerapia,
                     (Terapia, m) => new { Terapia, m }).Where(h => h.Terapia.IdPaciente == int.Parse(idPacienteSeleccionado)
-                    && h.Terapia.IdTerapia > int.Parse(rangoInferior) && h.Terapia.IdTerapia < int.Parse(rangoSuperior)
+                    && h.Terapia.IdTerapia >= int.Parse(rangoInferior) && h.Terapia.IdTerapia <= int.Parse(rangoSuperior)
                     && h.Terapia.TipoTerapia == tipoTerapia).OrderBy(h => h.m.IdMuestra).ThenBy(h => h.Terapia.IdTerapia);
 
 
@@ -109,9 +109,9 @@ namespace Evolucion
                 int s_vx_pond2 = 0;
 
                 // Each row is either added to the current session's lists or closes that session.
-                // The closing row is never stored itself, and the last session in the list is
-                // never closed by a later row.
-                foreach (var item in resultado)
+                // The closing row is never stored itself, and the null row after the last one
+                // closes the last session.
+                foreach (var item in resultado.Append(null))
                 {
                     // At the start, rows with cont 0 to 4 are skipped. After a session change,
                     // cont is set to 1 and then raised to 2, so the changing row and the three
@@ -119,7 +119,7 @@ namespace Evolucion
                     if (cont > 4)                //Lee a partir de la quinta fila de datos (donde inicia la simetría)
                     {
 
-                        if (idTerapia == item.IdTerapia) //Recibe los datos de la terapia actual
+                        if (idTerapia == item?.IdTerapia) //Recibe los datos de la terapia actual
                         {
                             Fecha = item.Fecha.ToString();
                             //Captura la fecha de la terapia
@@ -275,7 +275,7 @@ namespace Evolucion
                                 tiempo.Clear();
                                 // The row that triggered the change starts the new session but is
                                 // not added to its lists.
-                                idTerapia = item.IdTerapia;
+                                idTerapia = item?.IdTerapia ?? idTerapia;
                                 cont = 1;
                             }
                             else //Si la terapia tiene menos de 500 patrones de entrenamiento, se descarta y se pasa a la siguiente terapia
@@ -303,7 +303,7 @@ namespace Evolucion
                                 vy.Clear();
                                 vx.Clear();
                                 tiempo.Clear();
-                                idTerapia = item.IdTerapia;
+                                idTerapia = item?.IdTerapia ?? idTerapia;
                                 cont = 1;
                             }
                         }
@@ -360,9 +360,7 @@ namespace Evolucion
                     GrafTrayectoria.ChartAreas["SimetriaVA"].AxisY.TitleForeColor = Color.Fuchsia;
                     GrafTrayectoria.Titles.Clear();
                     GrafTrayectoria.Titles.Add("Simetría de velocidad y ángulo");
-                    // The upper bound in the title is the last session read from the data, which
-                    // may not be a session that was plotted.
-                    string RangoGrafica = "Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " Rango = Desde " + ListaSimetriaCompleta.First().Terapia + " hasta " + idTerapia;
+                    string RangoGrafica = "Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " Rango = Desde " + ListaSimetriaCompleta.First().Terapia + " hasta " + ListaSimetriaCompleta.Last().Terapia;
                     GrafTrayectoria.Titles.Add(RangoGrafica);
 
                     if (GenerarGrafico)

@@ -11,7 +11,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 namespace Evolucion
 {
     /// <summary>
-    /// Builds the patient-force evolution chart for one patient, one therapy type and an open range
+    /// Builds the patient-force evolution chart for one patient, one therapy type and a closed range
     /// of therapy ids, and can also append the explanation, summary tables and chart image to the
     /// PDF report.
     /// </summary>
@@ -32,12 +32,12 @@ namespace Evolucion
                 string rangoSuperior = CbRangoTerapiaSuperior.SelectedValue.ToString();
                 string rangoInferior = cbRangoTerapiaInferior.SelectedValue.ToString();
                 int tipoTerapia = ValorTipoTerapia;
-                // Both range bounds are exclusive: with 10 and 20 selected, only therapies 11 to
-                // 19 are read.
+                // Both range bounds are inclusive: with 10 and 20 selected, therapies 10 to 20
+                // are read.
                 var consulta1 = bd.TerapiaBM.Join(bd.Muestra,
                                                  Terapia => Terapia.IdTerapia,
                                                  consulta => consulta.IdTerapia,
-                                                 (Terapia, consulta) => new { Terapia, consulta }).Where(x => x.Terapia.IdPaciente == int.Parse(idPacienteSeleccionado) && x.Terapia.IdTerapia > int.Parse(rangoInferior) && x.Terapia.IdTerapia < int.Parse(rangoSuperior) && x.Terapia.TipoTerapia == tipoTerapia).OrderBy(x => x.consulta.IdTerapia).ThenBy(x => x.Terapia.IdTerapia);
+                                                 (Terapia, consulta) => new { Terapia, consulta }).Where(x => x.Terapia.IdPaciente == int.Parse(idPacienteSeleccionado) && x.Terapia.IdTerapia >= int.Parse(rangoInferior) && x.Terapia.IdTerapia <= int.Parse(rangoSuperior) && x.Terapia.TipoTerapia == tipoTerapia).OrderBy(x => x.consulta.IdTerapia).ThenBy(x => x.Terapia.IdTerapia);
                 // Distinct collapses rows the join repeated with identical values, so a sample is
                 // not counted twice in a session.
                 var consulta2 = consulta1.Select(c => new { c.Terapia.IdTerapia, c.consulta.IdMuestra, c.consulta.PosicionX, c.consulta.PosicionY, c.consulta.PuntoDeseadoX, c.consulta.PuntoDeseadoY, c.consulta.Tiempo, c.Terapia.IdPaciente, c.consulta.FuerzaX, c.consulta.FuerzaY, c.consulta.FuerzaAsistiva, c.consulta.VelocidadX, c.consulta.VelocidadY, c.Terapia.Fecha }).Distinct().OrderBy(o => o.IdMuestra).ToList();
@@ -92,15 +92,16 @@ namespace Evolucion
                 double tiempototal = 0;
                 int TerapiaTrayectoria = 0;
                 // Rows arrive ordered by therapy, so each session's samples are contiguous and a
-                // change of IdTerapia marks the end of the previous one.
-                foreach (var q in consulta3)
+                // change of IdTerapia marks the end of the previous one; the null row after the
+                // last one closes the last session.
+                foreach (var q in consulta3.Append(null))
                 {
                     // The counter skips the first five rows of the whole result. After each
                     // session change it is set to 1 and then incremented, so the row that starts
                     // the new session and the next three are also left out of its samples.
                     if (TerapiaTrayectoria > 4)
                     {
-                        if (terapiaanterior == q.IdTerapia)
+                        if (terapiaanterior == q?.IdTerapia)
                         {
                             momento = q.Fecha.ToString();
                             // Tiempo is "h:m:s", and the third field is divided by 10,000,000.
@@ -215,7 +216,7 @@ namespace Evolucion
                                 tiempo.Clear();
                                 // The row that triggered the switch opens the next session but is
                                 // not stored in its samples.
-                                terapiaanterior = q.IdTerapia;
+                                terapiaanterior = q?.IdTerapia ?? terapiaanterior;
                                 TerapiaTrayectoria = 1;
                                 Puntos = 0;
                                 sumafuerzatotaly = 0;
@@ -237,7 +238,7 @@ namespace Evolucion
                                 tiempo.Clear();
                                 TerapiaTrayectoria = 1;
                                 Puntos = 0;
-                                terapiaanterior = q.IdTerapia;
+                                terapiaanterior = q?.IdTerapia ?? terapiaanterior;
                                 sumafuerzatotaly = 0;
                                 sumafuerzatotalx = 0;
                                 sumafuerzay = 0;
@@ -284,9 +285,7 @@ namespace Evolucion
                     GrafTrayectoria.ChartAreas["evoFuerza"].AxisY.TitleForeColor = System.Drawing.Color.Fuchsia;
                     GrafTrayectoria.Titles.Clear();
                     GrafTrayectoria.Titles.Add("Evolución de fuerza");
-                    // The upper end of the title is the id of the last session reached, which may
-                    // not have its own point on the chart.
-                    string Informacion = "Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " Rango = Desde " + Trayectorias.First().Terapia + " hasta " + terapiaanterior;
+                    string Informacion = "Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " Rango = Desde " + Trayectorias.First().Terapia + " hasta " + Trayectorias.Last().Terapia;
                     GrafTrayectoria.Titles.Add(Informacion);
                     if (GenerarGrafico)
                     {

@@ -38,10 +38,10 @@ namespace Evolucion
                     int tipoTerapia = ValorTipoTerapia;
                     string TituloTerapia = "";
 
-                    // Both range bounds are exclusive. For example, choosing 10 and 20 returns
-                    // sessions 11 to 19 only.
+                    // Both range bounds are inclusive. For example, choosing 10 and 20 returns
+                    // sessions 10 to 20.
                     var GraficaTemporal = from Terapia in bd.TerapiaBM
-                                          where Terapia.IdPaciente == int.Parse(idPacienteSeleccionado) && Terapia.IdTerapia > int.Parse(rangoInferior) && Terapia.IdTerapia < int.Parse(rangoSuperior) && Terapia.TipoTerapia == tipoTerapia
+                                          where Terapia.IdPaciente == int.Parse(idPacienteSeleccionado) && Terapia.IdTerapia >= int.Parse(rangoInferior) && Terapia.IdTerapia <= int.Parse(rangoSuperior) && Terapia.TipoTerapia == tipoTerapia
                                           orderby Terapia.IdTerapia
                                           select new { Terapia.IdTerapia, Terapia.IdPaciente, Terapia.MarcadorTotal, Terapia.Fecha };
 
@@ -74,10 +74,7 @@ namespace Evolucion
                         GrafTrayectoria.DataSource = grafica;
                         GrafTrayectoria.Titles.Clear();
                         GrafTrayectoria.Titles.Add("Marcador");
-                        // ValorEjeX keeps the last row read, even if that row was skipped for a
-                        // zero score. The upper bound in the title can therefore be higher than
-                        // the last plotted session.
-                        TituloTerapia = "Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " Rango = Desde " + grafica.First().Terapia + " hasta " + ValorEjeX;
+                        TituloTerapia = "Paciente = " + idPacienteSeleccionado + " Tipo de terapia = " + tipoTerapia + " Rango = Desde " + grafica.First().Terapia + " hasta " + grafica.Last().Terapia;
                         GrafTrayectoria.Titles.Add(TituloTerapia);
                         GrafTrayectoria.Series.Clear();
                         GrafTrayectoria.Series.Add("Puntuación");
