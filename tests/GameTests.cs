@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using Modelo;
@@ -122,6 +123,23 @@ namespace Tests
         }
 
         [Fact]
+        public void EachGroupOfASavedGameStartsInTheManagerOfItsId()
+        {
+            // Ana's game saved as Prueba's, its first group (20 units) under id 9, as a save writes
+            // the groups in the order of its table.
+            string archivo = "Almacenamiento integrado/Evolucion/Prueba.xml";
+            string juegoAna = File.ReadAllText("Almacenamiento integrado/Evolucion/Juego.xml").Replace("nombre=\"Ana\"", "nombre=\"Prueba\"");
+            File.WriteAllText(archivo, new Regex("<Id>0</Id>").Replace(juegoAna, "<Id>9</Id>", 1));
+            var juego = new Juego(new ManejadorGrafico(), "Prueba");
+            File.Delete(archivo);
+            Thread partida = Jugar(juego);
+
+            ManejadorGrupoClase nueve = FormHandlers.Field<Hashtable>(juego, "tablaManejadoresId").Values.Cast<ManejadorGrupoClase>().Single(m => m.IdMGC == 9);
+            Assert.Equal(20, nueve.Grupo?.Cantidad);
+            Parar(juego, partida);
+        }
+
+        [Fact]
         public void AManagerWalksItsGroupToTheTapCentredOnIt()
         {
             var grupo = new GrupoClase(Especie.PezBasico, 10, 50, 50, 1, mapa);
@@ -189,6 +207,27 @@ namespace Tests
             int nivel = grupo.NivelEvolucionActual;
 
             Assert.True(Esperar(() => grupo.NivelEvolucionActual > nivel));
+        }
+
+        [Fact]
+        public void ANestGuardGoesOnGuardingAfterAPauseAndComesBackOnceWhenItsUnitsDie()
+        {
+            var nido = new Nido(Especie.PezBasico, 100, 100, 100000, 0, false, mapa);
+            var guardia = new GrupoClase(Especie.PezBasico, 10, 100, 100, 2, mapa);
+            ManejadorGrupoClase manejador = Manejador(guardia);
+            Assert.True(Esperar(() => !manejador.Flag));
+            manejador.AsignarNido(nido);
+            manejador.Pausa();
+            Thread.Sleep(100);
+            manejador.Despausa();
+            Thread.Sleep(100);
+            Assert.Same(guardia, manejador.Grupo);
+
+            guardia.Cantidad = 0;
+            Assert.True(Esperar(() => guardia.Cantidad == 50));
+            guardia.Cantidad = 10;
+            Thread.Sleep(500);
+            Assert.Equal(10, guardia.Cantidad);
         }
 
         [Fact]

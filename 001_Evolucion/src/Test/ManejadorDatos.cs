@@ -33,9 +33,9 @@ namespace Test
         {
             if (resetear)
             {
-                // On reset the file is deleted and this name is used instead. Unless a file with
-                // this name exists, CargadorJuego2 falls back to the shared Juego.xml.
-                archivoJuego = "FileNoExists";
+                // On reset the user's file is deleted, so CargadorJuego2 falls back to the shared
+                // Juego.xml, and a save writes the user's file again.
+                archivoJuego = "Almacenamiento integrado/Evolucion/" + usuario + ".xml";
                 File.Delete("Almacenamiento integrado/Evolucion/"+ usuario +".xml");
                 idUsuario = usuario;
                 guardando = false;

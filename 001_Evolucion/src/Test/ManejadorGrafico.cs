@@ -284,7 +284,10 @@ namespace Test
                 try
                 {
                     
-                    g.DrawString(verZona, new Font(FontFamily.GenericSansSerif, 7, FontStyle.Regular), new SolidBrush(Color.White), 130, def.LugarMenuY + 2);
+                    // Each frame's fonts are disposed after drawing; the brushes and pens are the
+                    // shared stock ones.
+                    using (Font fuente = new Font(FontFamily.GenericSansSerif, 7, FontStyle.Regular))
+                        g.DrawString(verZona, fuente, Brushes.White, 130, def.LugarMenuY + 2);
                     // Which panel is shown depends on how many entries the selection table has:
                     // exactly one shows the details of grupoClase; two to ten show thumbnails;
                     // none shows the nest, or the default menu. With one entry, this code assumes
@@ -431,9 +434,13 @@ namespace Test
                               GraphicsUnit.Pixel,
                               imga);
                           
-                            g.DrawString(grupoClase.Cantidad.ToString(), new Font(FontFamily.GenericSansSerif, 9, FontStyle.Bold), new SolidBrush(Color.Black), 28, def.LugarMenuY + 60);
-                            g.DrawString(ataque, new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold), new SolidBrush(Color.Black), 130, def.LugarMenuY + 35);
-                            g.DrawString(velocidad, new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold), new SolidBrush(Color.Black), 130, def.LugarMenuY + 55);
+                            using (Font fuente = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Bold), fuenteGrande = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold))
+                            {
+                                g.DrawString(grupoClase.Cantidad.ToString(), fuente, Brushes.Black, 28, def.LugarMenuY + 60);
+                                g.DrawString(ataque, fuenteGrande, Brushes.Black, 130, def.LugarMenuY + 35);
+                                g.DrawString(velocidad, fuenteGrande, Brushes.Black, 130, def.LugarMenuY + 55);
+                            }
+                            imga.Dispose();
 
 
                         }
@@ -526,7 +533,8 @@ namespace Test
                                                 ima.Height,
                                                 GraphicsUnit.Pixel,
                                                 imga);
-                                            g.DrawString(""+aux.Grupo.Cantidad, new Font(FontFamily.GenericSansSerif, 6, FontStyle.Regular), new SolidBrush(Color.Black),57 + 25 * (n / 2), def.LugarMenuY + 19 );
+                                            using (Font fuente = new Font(FontFamily.GenericSansSerif, 6, FontStyle.Regular))
+                                                g.DrawString(""+aux.Grupo.Cantidad, fuente, Brushes.Black,57 + 25 * (n / 2), def.LugarMenuY + 19 );
                                            
                                         }
                                         else
@@ -539,9 +547,11 @@ namespace Test
                                                 ima.Height,
                                                 GraphicsUnit.Pixel,
                                                 imga);
-                                             g.DrawString("" + aux.Grupo.Cantidad, new Font(FontFamily.GenericSansSerif, 6, FontStyle.Regular), new SolidBrush(Color.Black), 57 + 25 * (n / 2), def.LugarMenuY + 49);
+                                             using (Font fuente = new Font(FontFamily.GenericSansSerif, 6, FontStyle.Regular))
+                                                 g.DrawString("" + aux.Grupo.Cantidad, fuente, Brushes.Black, 57 + 25 * (n / 2), def.LugarMenuY + 49);
                                            
                                         }
+                                        imga.Dispose();
                                        
                                     }
                                 }
@@ -684,7 +694,9 @@ namespace Test
                                   GraphicsUnit.Pixel,
                                   imga);
                                
-                               g.DrawString(nido.CantidadHuevos.ToString(), new Font(FontFamily.GenericSansSerif, 9, FontStyle.Bold), new SolidBrush(Color.Black), 63, def.LugarMenuY + 58);
+                               using (Font fuente = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Bold))
+                                   g.DrawString(nido.CantidadHuevos.ToString(), fuente, Brushes.Black, 63, def.LugarMenuY + 58);
+                               imga.Dispose();
                             }
                             else
                             {
@@ -802,7 +814,7 @@ namespace Test
                         // FactorMapaMiniMap. For example, x = 450 with a factor of 10 becomes 45
                         // plus LugarMiniMapX. Nests are drawn without a bounds check, unlike the
                         // groups below.
-                        g.DrawRectangle(new Pen(Color.White), new Rectangle(def.LugarMiniMapX + nn2.PosicionX / def.FactorMapaMiniMap, def.LugarMiniMapY + nn2.PosicionY / def.FactorMapaMiniMap,  1, 1));
+                        g.DrawRectangle(Pens.White, new Rectangle(def.LugarMiniMapX + nn2.PosicionX / def.FactorMapaMiniMap, def.LugarMiniMapY + nn2.PosicionY / def.FactorMapaMiniMap,  1, 1));
                        
                     }
 
@@ -829,15 +841,16 @@ namespace Test
                         // drawn outside its frame.
                         if ((gc.PosicionX >= 0) && (gc.PosicionX <= def.TamanoMapaX) && (gc.PosicionY >= 0) && (gc.PosicionY <= def.TamanoMapaY))
                         {
-                            g.DrawRectangle(new Pen(cc), new Rectangle(def.LugarMiniMapX + gc.PosicionX / def.FactorMapaMiniMap, def.LugarMiniMapY + gc.PosicionY / def.FactorMapaMiniMap, 1, 1));
+                            using (Pen lapiz = new Pen(cc))
+                                g.DrawRectangle(lapiz, new Rectangle(def.LugarMiniMapX + gc.PosicionX / def.FactorMapaMiniMap, def.LugarMiniMapY + gc.PosicionY / def.FactorMapaMiniMap, 1, 1));
                         }
                     }
 
 
 
-                    g.DrawRectangle(new Pen(Color.Yellow), new Rectangle(def.LugarMiniMapX, def.LugarMiniMapY, def.TamanoMiniMapX, def.TamanoMiniMapY));
+                    g.DrawRectangle(Pens.Yellow, new Rectangle(def.LugarMiniMapX, def.LugarMiniMapY, def.TamanoMiniMapX, def.TamanoMiniMapY));
                     //Toplimit, X- bottomlimit, X+ leftlimit, Y- rightlimit, Y+ 
-                    g.DrawRectangle(new Pen(Color.Yellow), new Rectangle(def.LugarMiniMapX + mapa.Bg.FocusRectangle.X / def.FactorMapaMiniMap, def.LugarMiniMapY + mapa.Bg.FocusRectangle.Y / def.FactorMapaMiniMap, def.TamanoFocoMiniMapX, def.TamanoFocoMiniMapY));
+                    g.DrawRectangle(Pens.Yellow, new Rectangle(def.LugarMiniMapX + mapa.Bg.FocusRectangle.X / def.FactorMapaMiniMap, def.LugarMiniMapY + mapa.Bg.FocusRectangle.Y / def.FactorMapaMiniMap, def.TamanoFocoMiniMapX, def.TamanoFocoMiniMapY));
                 }
                 catch (Exception e1)
                 {
@@ -849,7 +862,7 @@ namespace Test
 
                 // The last two values are used as width and height, not as an end point. When all
                 // four values are zero, a 1-pixel box still appears at the origin.
-                g.DrawRectangle(new Pen(Color.LightGreen), new Rectangle(mISX, mISY, mFSX, mFSY));
+                g.DrawRectangle(Pens.LightGreen, new Rectangle(mISX, mISY, mFSX, mFSY));
 
                 // The dialogs are drawn last, over everything else. sobreboton picks the
                 // highlighted button (1 to 3 for exit, 1 to 2 for restart); any other value draws
@@ -906,6 +919,7 @@ namespace Test
                                 imga);
                             break;
                     }
+                    imga.Dispose();
                 }
                 if (reiniciar)
                 {
@@ -950,6 +964,7 @@ namespace Test
                             break;
 
                     }
+                    imga.Dispose();
                 }
             }
             catch (Exception)

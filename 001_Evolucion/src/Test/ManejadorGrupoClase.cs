@@ -93,10 +93,11 @@ namespace Test
                                     }
                                     if (grupo.Equipo == 2)
                                     {
-                                        Random ra3 = new Random();
+                                        Random ra3 = new Random(Environment.TickCount + idMGC);
                                         // Each enemy group gets a random patrol period between 10
                                         // and 15 seconds, so groups created together do not all
-                                        // patrol on the same tick.
+                                        // patrol on the same tick; the seed takes the manager's id,
+                                        // since groups start within the same clock tick.
                                         int at = ra3.Next(10000, 15000);
                                         IA ia = new IA(this);
                                         timerDelegateMoverIA = new TimerCallback(ia.Patrulla);
@@ -126,7 +127,7 @@ namespace Test
                                         if (timerMover != null) timerMover.Dispose();
                                         if (timerMoverIA != null) timerMoverIA.Dispose();
                                         if (timerSaciedad != null) timerSaciedad.Dispose();
-                                        if (timerRevivo != null) timerRevivo.Dispose();
+                                        if (timerRevivo != null) { timerRevivo.Dispose(); timerRevivo = null; }
                                     }
                                     Thread.Sleep(1);
                                     despausa = true;
@@ -145,12 +146,15 @@ namespace Test
                                         timerSaciedad = new System.Threading.Timer(timerDelegateSaciedad, null, grupo.FrecuenciaDismSaciedad, grupo.FrecuenciaDismSaciedad);
                                         timerEvolucion = new System.Threading.Timer(timerDelegateEvolucion, null, 10000000, 10000000);
                                         flagEvolucion = true;
+                                        // Mortality starts again at the normal rate, so the hunger
+                                        // state is cleared for the check below to apply it again.
+                                        flagSaciedad = 0;
                                     }
                                     if (grupo.Equipo == 2)
                                     {
                                         if (!GuardianNido)
                                         {
-                                            Random ra3 = new Random();
+                                            Random ra3 = new Random(Environment.TickCount + idMGC);
                                             int at = ra3.Next(10000, 15000);
                                             IA ia = new IA(this);
                                             timerMoverIA = new System.Threading.Timer(timerDelegateMoverIA, null, at, at);
@@ -161,12 +165,9 @@ namespace Test
                                         }
                                         else
                                         {
-                                            // A nest guard keeps its existing patrol timer and
-                                            // only shortens the period to 2 seconds. This depends
-                                            // on timerMoverIA not having been disposed; after a
-                                            // pause it has been, so this call can throw and end in
-                                            // the outer catch.
-                                            timerMoverIA.Change(2000, 2000);
+                                            // A nest guard's patrol timer, disposed by the pause,
+                                            // is built again with its 2 second period.
+                                            timerMoverIA = new System.Threading.Timer(timerDelegateMoverIA, null, 2000, 2000);
                                         }
                                     }
                                     if (grupo.Equipo == 3)
@@ -420,12 +421,12 @@ namespace Test
                                                                                             aj = (ManejadorGrupoClase)itra.Value;
                                                                                             if (aj.grupo != null)
                                                                                             {
-                                                                                                // Allies must be idle, on team 2, of the same Tipo
+                                                                                                // Allies must be other idle groups, on team 2, of the same Tipo
                                                                                                 // and within 1000 units on both axes. Each one is
                                                                                                 // sent after the same target and recorded in
                                                                                                 // amigosAlAyuda, so the escape branch can release it
                                                                                                 // later.
-                                                                                                if ((aj.Grupo.Equipo == 2) && !atacar && !aj.atacado && !aj.atacar && grupo.Tipo == aj.grupo.Tipo)
+                                                                                                if ((aj.Grupo.Equipo == 2) && aj != this && !atacar && !aj.atacado && !aj.atacar && grupo.Tipo == aj.grupo.Tipo)
                                                                                                 {
                                                                                                     if (Math.Abs(aj.grupo.PosicionX - Grupo.PosicionX) < 1000 && Math.Abs(aj.grupo.PosicionY - Grupo.PosicionY) < 1000)
                                                                                                     {
@@ -574,8 +575,8 @@ namespace Test
                                 {
                                     // A nest guard that dies is hidden and moved off-map at
                                     // -10,-10 instead of being removed. Keeping flag false stops
-                                    // setup from running again, and the revive timer brings the
-                                    // guard back after 3 seconds.
+                                    // setup from running again, and the revive timer, made once
+                                    // per death, brings the guard back after 3 seconds.
                                     if (guardianNido)
                                     {
                                         grupo.PosicionX = -10;
@@ -592,7 +593,7 @@ namespace Test
                                         grupo.Seleccionado = false;
                                         grupo.Peleando = false;
                                         flag = false;
-                                        timerRevivo = new System.Threading.Timer(timerDelegateRevivo, null, 3000, 100000);
+                                        if (timerRevivo == null) timerRevivo = new System.Threading.Timer(timerDelegateRevivo, null, 3000, 100000);
                                     }
                                     else
                                     {
@@ -702,7 +703,8 @@ namespace Test
          private void Revivir(object obj)
          {
              // A revived guard comes back with a fixed 50 units at full HP, with its radii reset.
-             // Its patrol resumes every 2 seconds and this one-shot revive timer is disposed.
+             // Its patrol resumes every 2 seconds and this one-shot revive timer is released, so
+             // the next death makes a new one.
              grupo.Cantidad = 50;
              grupo.HpGrupo = grupo.HpUnidad * grupo.Cantidad;
              grupo.Grafica.Visible = true;
@@ -711,6 +713,7 @@ namespace Test
              recuperarNido = true;
              timerMoverIA.Change(2000, 2000);
              timerRevivo.Dispose();
+             timerRevivo = null;
          }
 
          private void RevivirAlimento(object obj)
@@ -787,19 +790,19 @@ namespace Test
              dify = Math.Abs(yy1 - yy11);
 
              // When xx1 equals xx11 this is a double division by zero, which gives Infinity or
-             // NaN, not an exception. Atan of Infinity is 90 degrees, so vertical moves still pick
-             // the up or down facing.
+             // NaN, not an exception. Atan of Infinity is 90 degrees, which the folding below turns
+             // into 270 for a move straight down.
              double dir = (double)(yy1 - yy11) / (xx1 - xx11);
              double dirr = Math.Abs(180*Math.Atan(dir)/Math.PI);
 
              // The angle from Atan is folded into the range 0 to 360, counter-clockwise, with
              // screen Y pointing down. For example, a target up and to the left at 30 degrees
-             // becomes 150.
-             if ((xx1 < xx11) && (yy1< yy11))
+             // becomes 150, and one straight to the left 180.
+             if ((xx1 < xx11) && (yy1 <= yy11))
              {
                  dirr = 180-dirr;
              }
-             if ((xx1 < xx11) && (yy1 > yy11))
+             if ((xx1 <= xx11) && (yy1 > yy11))
              {
                  dirr = 180+dirr;
              }
@@ -958,11 +961,11 @@ namespace Test
              double dir = (double)(yy1 - yy11) / (xx1 - xx11);
              double dirr = Math.Abs(180 * Math.Atan(dir) / Math.PI);
 
-             if ((xx1 < xx11) && (yy1 < yy11))
+             if ((xx1 < xx11) && (yy1 <= yy11))
              {
                  dirr = 180 - dirr;
              }
-             if ((xx1 < xx11) && (yy1 > yy11))
+             if ((xx1 <= xx11) && (yy1 > yy11))
              {
                  dirr = 180 + dirr;
              }
