@@ -127,7 +127,8 @@ namespace Test
                                         if (timerMover != null) timerMover.Dispose();
                                         if (timerMoverIA != null) timerMoverIA.Dispose();
                                         if (timerSaciedad != null) timerSaciedad.Dispose();
-                                        if (timerRevivo != null) { timerRevivo.Dispose(); timerRevivo = null; }
+                                        timerRevivo?.Dispose(); // read once: Revivir may release it on a timer thread
+                                        timerRevivo = null;
                                     }
                                     Thread.Sleep(1);
                                     despausa = true;
@@ -712,7 +713,8 @@ namespace Test
              radioAtaque = 80;
              recuperarNido = true;
              timerMoverIA.Change(2000, 2000);
-             timerRevivo.Dispose();
+             // Read once, since a pause may release it on the manager's thread meanwhile.
+             timerRevivo?.Dispose();
              timerRevivo = null;
          }
 
