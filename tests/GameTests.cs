@@ -106,7 +106,7 @@ namespace Tests
             Especie[] especies = (Especie[])Enum.GetValues(typeof(Especie));
             for (int i = 0; i < 12; i++)
             {
-                var grupo = new GrupoClase(especies[2 * i], 5 + i, 10 * i, 20 * i, 1 + i % 3, mapa) { IdGrupoClase = i, NivelSaciedadActual = 7 };
+                var grupo = new GrupoClase(especies[i], 5 + i, 10 * i, 20 * i, 1 + i % 3, mapa) { IdGrupoClase = i, NivelSaciedadActual = 7 };
                 grupos.Add(i, new ManejadorGrupoClase { Grupo = grupo });
             }
             datos.TablaManejadoresId = grupos;
@@ -117,7 +117,7 @@ namespace Tests
             cargados.CargadorJuego2();
             File.Delete("Almacenamiento integrado/Evolucion/Prueba.xml");
             Assert.Equal("MapaPez", cargados.CargarMapa.Nombre);
-            Assert.Equal(Enumerable.Range(0, 12).Select(i => especies[2 * i]), cargados.GruposClase.OrderBy(g => g.id).Select(g => g.tipo));
+            Assert.Equal(Enumerable.Range(0, 12).Select(i => especies[i]), cargados.GruposClase.OrderBy(g => g.id).Select(g => g.tipo));
             Assert.Equal(Enumerable.Range(0, 12).Select(i => 5 + i), cargados.GruposClase.OrderBy(g => g.id).Select(g => g.cantidad));
             Assert.Equal(Especie.AveLight, cargados.Nidos[0].Tipo);
         }

@@ -262,75 +262,75 @@ namespace Test
                             cantidad = int.Parse(fi1.SelectSingleNode("Cantidad").InnerText);
                             equipo = int.Parse(fi1.SelectSingleNode("Equipo").InnerText);
                             // The name is compared case-sensitively with the enum names. Any
-                            // unknown name becomes poo.
+                            // unknown name becomes PezBasico.
                             string s = fi1.SelectSingleNode("Tipo").InnerText;
-                            if (s.Equals(Especie.poo.ToString()))
+                            if (s.Equals(Especie.PezBasico.ToString()))
                             {
-                                tipo = Especie.poo;
+                                tipo = Especie.PezBasico;
                             }
-                            else if (s.Equals(Especie.tus.ToString()))
+                            else if (s.Equals(Especie.PezLight.ToString()))
                             {
-                                tipo = Especie.tus;
+                                tipo = Especie.PezLight;
                             }
-                            else if (s.Equals(Especie.sip.ToString()))
+                            else if (s.Equals(Especie.PezHeavy.ToString()))
                             {
-                                tipo =  Especie.sip;
+                                tipo =  Especie.PezHeavy;
                             }
-                            else if (s.Equals(Especie.cac.ToString()))
+                            else if (s.Equals(Especie.AnfibioBasico.ToString()))
                             {
-                                tipo = Especie.cac;
+                                tipo = Especie.AnfibioBasico;
                             }
-                            else if (s.Equals(Especie.zop.ToString()))
+                            else if (s.Equals(Especie.AnfibioLight.ToString()))
                             {
-                                tipo = Especie.zop;
+                                tipo = Especie.AnfibioLight;
                             }
-                            else if (s.Equals(Especie.cat.ToString()))
+                            else if (s.Equals(Especie.AnfibioHeavy.ToString()))
                             {
-                                tipo = Especie.cat;
+                                tipo = Especie.AnfibioHeavy;
                             }
-                            else if (s.Equals(Especie.fod.ToString()))
+                            else if (s.Equals(Especie.ReptilBasico.ToString()))
                             {
-                                tipo = Especie.fod;
+                                tipo = Especie.ReptilBasico;
                             }
-                            else if (s.Equals(Especie.ped.ToString()))
+                            else if (s.Equals(Especie.ReptilLight.ToString()))
                             {
-                                tipo = Especie.ped;
+                                tipo = Especie.ReptilLight;
                             }
-                            else if (s.Equals(Especie.ket.ToString()))
+                            else if (s.Equals(Especie.ReptilHeavy.ToString()))
                             {
-                                tipo = Especie.ket;
+                                tipo = Especie.ReptilHeavy;
                             }
-                            else if (s.Equals(Especie.som.ToString()))
+                            else if (s.Equals(Especie.AveBasico.ToString()))
                             {
-                                tipo = Especie.som;
+                                tipo = Especie.AveBasico;
                             }
-                            else if (s.Equals(Especie.lux.ToString()))
+                            else if (s.Equals(Especie.AveLight.ToString()))
                             {
-                                tipo = Especie.lux;
+                                tipo = Especie.AveLight;
                             }
-                            else if (s.Equals(Especie.gup.ToString()))
+                            else if (s.Equals(Especie.AveHeavy.ToString()))
                             {
-                                tipo = Especie.gup;
+                                tipo = Especie.AveHeavy;
                             }
-                            else if (s.Equals(Especie.jur.ToString()))
+                            else if (s.Equals(Especie.PEZ.ToString()))
                             {
-                                tipo = Especie.jur;
+                                tipo = Especie.PEZ;
                             }
-                            else if (s.Equals(Especie.lep.ToString()))
+                            else if (s.Equals(Especie.ANFIBIO.ToString()))
                             {
-                                tipo = Especie.lep;
+                                tipo = Especie.ANFIBIO;
                             }
-                            else if (s.Equals(Especie.kuf.ToString()))
+                            else if (s.Equals(Especie.REPTIL.ToString()))
                             {
-                                tipo = Especie.kuf;
+                                tipo = Especie.REPTIL;
                             }
-                            else if (s.Equals(Especie.zum.ToString()))
+                            else if (s.Equals(Especie.AVE.ToString()))
                             {
-                                tipo = Especie.zum;
+                                tipo = Especie.AVE;
                             }
                             else
                             {
-                                tipo = Especie.poo;
+                                tipo = Especie.PezBasico;
                             }
                             id = int.Parse(fi1.SelectSingleNode("Id").InnerText);
                             posicionXAbs = int.Parse(fi1.SelectSingleNode("PosicionXAbs").InnerText);
@@ -357,60 +357,60 @@ namespace Test
                         {
                             posx = int.Parse(fi1.SelectSingleNode("PosicionX").InnerText);
                             posy = int.Parse(fi1.SelectSingleNode("PosicionY").InnerText);
-                            // This list has only the first twelve species. A nest of jur, lep, kuf
-                            // or zum loads as poo.
+                            // This list has only the twelve species. A nest of PEZ, ANFIBIO,
+                            // REPTIL or AVE loads as PezBasico.
                             string s = fi1.SelectSingleNode("Tipo").InnerText;
-                            if (s.Equals(Especie.poo.ToString()))
+                            if (s.Equals(Especie.PezBasico.ToString()))
                             {
-                                tipo = Especie.poo;
+                                tipo = Especie.PezBasico;
                             }
-                            else if (s.Equals(Especie.tus.ToString()))
+                            else if (s.Equals(Especie.PezLight.ToString()))
                             {
-                                tipo = Especie.tus;
+                                tipo = Especie.PezLight;
                             }
-                            else if (s.Equals(Especie.sip.ToString()))
+                            else if (s.Equals(Especie.PezHeavy.ToString()))
                             {
-                                tipo = Especie.sip;
+                                tipo = Especie.PezHeavy;
                             }
-                            else if (s.Equals(Especie.cac.ToString()))
+                            else if (s.Equals(Especie.AnfibioBasico.ToString()))
                             {
-                                tipo = Especie.cac;
+                                tipo = Especie.AnfibioBasico;
                             }
-                            else if (s.Equals(Especie.zop.ToString()))
+                            else if (s.Equals(Especie.AnfibioLight.ToString()))
                             {
-                                tipo = Especie.zop;
+                                tipo = Especie.AnfibioLight;
                             }
-                            else if (s.Equals(Especie.cat.ToString()))
+                            else if (s.Equals(Especie.AnfibioHeavy.ToString()))
                             {
-                                tipo = Especie.cat;
+                                tipo = Especie.AnfibioHeavy;
                             }
-                            else if (s.Equals(Especie.fod.ToString()))
+                            else if (s.Equals(Especie.ReptilBasico.ToString()))
                             {
-                                tipo = Especie.fod;
+                                tipo = Especie.ReptilBasico;
                             }
-                            else if (s.Equals(Especie.ped.ToString()))
+                            else if (s.Equals(Especie.ReptilLight.ToString()))
                             {
-                                tipo = Especie.ped;
+                                tipo = Especie.ReptilLight;
                             }
-                            else if (s.Equals(Especie.ket.ToString()))
+                            else if (s.Equals(Especie.ReptilHeavy.ToString()))
                             {
-                                tipo = Especie.ket;
+                                tipo = Especie.ReptilHeavy;
                             }
-                            else if (s.Equals(Especie.som.ToString()))
+                            else if (s.Equals(Especie.AveBasico.ToString()))
                             {
-                                tipo = Especie.som;
+                                tipo = Especie.AveBasico;
                             }
-                            else if (s.Equals(Especie.lux.ToString()))
+                            else if (s.Equals(Especie.AveLight.ToString()))
                             {
-                                tipo = Especie.lux;
+                                tipo = Especie.AveLight;
                             }
-                            else if (s.Equals(Especie.gup.ToString()))
+                            else if (s.Equals(Especie.AveHeavy.ToString()))
                             {
-                                tipo = Especie.gup;
+                                tipo = Especie.AveHeavy;
                             }
                             else
                             {
-                                tipo = Especie.poo;
+                                tipo = Especie.PezBasico;
                             }
                             // Only position and species are kept. The saved Id, egg count and
                             // ripeness are not read.
