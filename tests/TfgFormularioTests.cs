@@ -25,7 +25,7 @@ namespace Tests
                 FormHandlers.Raise(form, "botonTrayectoria_Click_1");
 
                 string image = FormHandlers.Field<string>(form, "Ruta") + "Terapia_9.Png";
-                FormHandlers.Raise(form, "botonInfomre_Click_1");
+                FormHandlers.Raise(form, "botonInforme_Click_1");
                 Assert.True(File.Exists(image));
                 File.Delete(image);
             }

@@ -41,11 +41,11 @@ namespace TFG_señales{
         /// Disables every analysis and range control so nothing can be used until a patient and a
         /// therapy are chosen again.
         /// </summary>
-        public static void desactivarControles(Button botonAnalisis, Button botonInfomre, Button botonTrayectoria
+        public static void desactivarControles(Button botonAnalisis, Button botonInforme, Button botonTrayectoria
             , ComboBox cbTerapia, ComboBox cbTipoGrafico, ComboBox cbHasta, ComboBox cbDesde){
             // FUNCION QUE DEASHABILITA TODOS LOS CONTROLES EN DATOS
             botonAnalisis.Enabled = false;
-            botonInfomre.Enabled = false;
+            botonInforme.Enabled = false;
             botonTrayectoria.Enabled = false;
             cbTerapia.Enabled = false;
             cbTipoGrafico.Enabled = false;

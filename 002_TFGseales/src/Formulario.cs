@@ -56,7 +56,7 @@ namespace TFG_señales
 
 		private Panel panel3;
 
-		private Button botonInfomre;
+		private Button botonInforme;
 
 		private PictureBox Fondo;
 
@@ -65,7 +65,7 @@ namespace TFG_señales
 			this.InitializeComponent();
 		}
 
-		protected void cargarSeleccionGafico()
+		protected void cargarSeleccionGrafico()
 		{
 			if (CargaDatos.comprobarSeleccion(this.cbPaciente, this.cbTerapia) && this.cbHasta.SelectedIndex > this.cbDesde.SelectedIndex)
 			{
@@ -110,7 +110,7 @@ namespace TFG_señales
 		{
 			CargaDatos.cargarCbTipoGrafico(this.cbTipoGrafico);
 			this.cbTipoGrafico.Enabled = true;
-			this.botonInfomre.Enabled = true;
+			this.botonInforme.Enabled = true;
 			this.botonTrayectoria.Enabled = true;
 			this.cbDesde.Enabled = true;
 			this.cbHasta.Enabled = true;
@@ -127,7 +127,7 @@ namespace TFG_señales
 			this.GrafTrayectoria.Visible = false;
 			this.picturePelrito.Visible = true;
 			CargaDatos.cargarCbPacientes(this.cbPaciente, this.bd);
-			CargaDatos.desactivarControles(this.botonAnalisis, this.botonInfomre, this.botonTrayectoria, this.cbTerapia, this.cbTipoGrafico, this.cbHasta, this.cbDesde);
+			CargaDatos.desactivarControles(this.botonAnalisis, this.botonInforme, this.botonTrayectoria, this.cbTerapia, this.cbTipoGrafico, this.cbHasta, this.cbDesde);
 			CargaDatos.cargarCbRango(this.cbDesde, this.cbHasta);
 			this.cbDesde.SelectedIndex = 0;
 			this.cbHasta.SelectedIndex = 0;
@@ -166,10 +166,10 @@ namespace TFG_señales
 			this.Fondo.Visible = true;
 			this.GrafTrayectoria.Visible = true;
 			this.picturePelrito.Visible = false;
-			this.cargarSeleccionGafico();
+			this.cargarSeleccionGrafico();
 		}
 
-		private void botonInfomre_Click_1(object sender, System.EventArgs e)
+		private void botonInforme_Click_1(object sender, System.EventArgs e)
 		{
 			this.GrafTrayectoria.SaveImage(this.Ruta + "Terapia_" + this.cbTerapia.SelectedValue + ".Png", System.Drawing.Imaging.ImageFormat.Png);
 			Process process = new Process();
@@ -201,7 +201,7 @@ namespace TFG_señales
 			this.GrafTrayectoria = new System.Windows.Forms.DataVisualization.Charting.Chart();
 			this.panelSideMenu = new System.Windows.Forms.Panel();
 			this.panel3 = new System.Windows.Forms.Panel();
-			this.botonInfomre = new System.Windows.Forms.Button();
+			this.botonInforme = new System.Windows.Forms.Button();
 			this.panel2 = new System.Windows.Forms.Panel();
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.botonAnalisis = new System.Windows.Forms.Button();
@@ -252,7 +252,7 @@ namespace TFG_señales
 			this.panelSideMenu.AutoScroll = true;
 			this.panelSideMenu.BackColor = System.Drawing.Color.White;
 			this.panelSideMenu.Controls.Add(this.panel3);
-			this.panelSideMenu.Controls.Add(this.botonInfomre);
+			this.panelSideMenu.Controls.Add(this.botonInforme);
 			this.panelSideMenu.Controls.Add(this.panel2);
 			this.panelSideMenu.Controls.Add(this.panel1);
 			this.panelSideMenu.Controls.Add(this.botonAnalisis);
@@ -282,24 +282,24 @@ namespace TFG_señales
 			this.panel3.Name = "panel3";
 			this.panel3.Size = new System.Drawing.Size(13, 58);
 			this.panel3.TabIndex = 111;
-			this.botonInfomre.BackColor = System.Drawing.Color.Transparent;
-			this.botonInfomre.Cursor = System.Windows.Forms.Cursors.Hand;
-			this.botonInfomre.Dock = System.Windows.Forms.DockStyle.Top;
-			this.botonInfomre.FlatAppearance.BorderSize = 0;
-			this.botonInfomre.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-			this.botonInfomre.Font = new System.Drawing.Font("Microsoft Sans Serif", 12f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			this.botonInfomre.ForeColor = System.Drawing.SystemColors.ControlText;
-			this.botonInfomre.Image = (System.Drawing.Image)resources.GetObject("botonInfomre.Image");
-			this.botonInfomre.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.botonInfomre.Location = new System.Drawing.Point(0, 511);
-			this.botonInfomre.Margin = new System.Windows.Forms.Padding(4);
-			this.botonInfomre.Name = "botonInfomre";
-			this.botonInfomre.Size = new System.Drawing.Size(333, 58);
-			this.botonInfomre.TabIndex = 111;
-			this.botonInfomre.Text = "  Guardar Imágen";
-			this.botonInfomre.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.botonInfomre.UseVisualStyleBackColor = false;
-			this.botonInfomre.Click += new System.EventHandler(this.botonInfomre_Click_1);
+			this.botonInforme.BackColor = System.Drawing.Color.Transparent;
+			this.botonInforme.Cursor = System.Windows.Forms.Cursors.Hand;
+			this.botonInforme.Dock = System.Windows.Forms.DockStyle.Top;
+			this.botonInforme.FlatAppearance.BorderSize = 0;
+			this.botonInforme.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+			this.botonInforme.Font = new System.Drawing.Font("Microsoft Sans Serif", 12f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			this.botonInforme.ForeColor = System.Drawing.SystemColors.ControlText;
+			this.botonInforme.Image = (System.Drawing.Image)resources.GetObject("botonInforme.Image");
+			this.botonInforme.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
+			this.botonInforme.Location = new System.Drawing.Point(0, 511);
+			this.botonInforme.Margin = new System.Windows.Forms.Padding(4);
+			this.botonInforme.Name = "botonInforme";
+			this.botonInforme.Size = new System.Drawing.Size(333, 58);
+			this.botonInforme.TabIndex = 111;
+			this.botonInforme.Text = "  Guardar Imágen";
+			this.botonInforme.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			this.botonInforme.UseVisualStyleBackColor = false;
+			this.botonInforme.Click += new System.EventHandler(this.botonInforme_Click_1);
 			this.panel2.BackColor = System.Drawing.Color.FromArgb(110, 155, 142);
 			this.panel2.Location = new System.Drawing.Point(0, 458);
 			this.panel2.Margin = new System.Windows.Forms.Padding(4);

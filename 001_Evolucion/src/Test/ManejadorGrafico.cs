@@ -204,7 +204,7 @@ namespace Test
         /// Copies the scroll focus from the background to the map, so code that reads FocoMapaX and
         /// FocoMapaY sees the same view that is drawn in this frame.
         /// </summary>
-        private void ActualizarPocionesScroll()
+        private void ActualizarPosicionesScroll()
         {
             mapa.FocoMapaX = mapa.Bg.FocusRectangleX;
             mapa.FocoMapaY = mapa.Bg.FocusRectangleY;
@@ -225,7 +225,7 @@ namespace Test
                 // Run first so the map focus matches the background before anything is drawn. If
                 // the background fails to draw, the failure is swallowed and the rest of the frame
                 // is drawn on top of the previous frame's pixels.
-                ActualizarPocionesScroll();
+                ActualizarPosicionesScroll();
                 mapa.Bg.Draw(g);
             }
             catch { };

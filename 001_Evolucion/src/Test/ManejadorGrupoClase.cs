@@ -480,9 +480,9 @@ namespace Test
                                             {
                                                 if (pegar)
                                                 {
-                                                    int sins = grupo.PoderAtaque();
-                                                    enemigo.Grupo.RecivoGolpe(sins);
-                                                    grupo.Alimentarse(sins);
+                                                    int golpe = grupo.PoderAtaque();
+                                                    enemigo.Grupo.RecivoGolpe(golpe);
+                                                    grupo.Alimentarse(golpe);
                                                     // The target is told it is under attack, so it
                                                     // fights back even if it was idle.
                                                     enemigo.AtacadoPor(this);
@@ -516,9 +516,9 @@ namespace Test
                                             {
                                                 if (pegar)
                                                 {
-                                                    int sins = grupo.PoderAtaque();
-                                                    enemigo.Grupo.RecivoGolpe(sins);
-                                                    grupo.Alimentarse(sins);
+                                                    int golpe = grupo.PoderAtaque();
+                                                    enemigo.Grupo.RecivoGolpe(golpe);
+                                                    grupo.Alimentarse(golpe);
                                                     pegar = false;
                                                 }
                                             }
@@ -545,9 +545,9 @@ namespace Test
                                             {
                                                 if (pegar)
                                                 {
-                                                    int sins = grupo.PoderAtaque();
-                                                    enemigo.Grupo.RecivoGolpe(sins);
-                                                    grupo.Alimentarse(sins);
+                                                    int golpe = grupo.PoderAtaque();
+                                                    enemigo.Grupo.RecivoGolpe(golpe);
+                                                    grupo.Alimentarse(golpe);
                                                     // The defender marks its attacker as attacking back.
                                                     // Clearing ayudaAtaque after the first hit means a
                                                     // helper that is now fighting can later escape like

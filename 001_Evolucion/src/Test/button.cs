@@ -48,10 +48,10 @@ namespace Test
     {
         public const int WM_HOTKEY = 0x0312;
 
-        HButtons example;
-        public myMessageWindow(HButtons example)
+        HButtons botones;
+        public myMessageWindow(HButtons botones)
         {
-            this.example = example;
+            this.botones = botones;
         }
 
         protected override void WndProc(ref Microsoft.WindowsCE.Forms.Message msg)
@@ -62,7 +62,7 @@ namespace Test
                 // message goes on to the default handling.
                 case WM_HOTKEY:
                     {
-                        example.ButtonPressed(msg.WParam.ToInt32());
+                        botones.ButtonPressed(msg.WParam.ToInt32());
                         return;
                     }
             }
