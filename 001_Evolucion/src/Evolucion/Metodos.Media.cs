@@ -209,8 +209,7 @@ namespace Evolucion
 						GrafTrayectoria.SaveImage(Ruta + prefijo + cbPaciente.SelectedValue + ".Png", ImageFormat.Png);
 						Chunk chunk = new Chunk("Media: es la suma de la diferencia de los puntos geométricos en el plano en x y en y recorridos por el paciente con respecto a los puntos deseados, dividido entre el número de puntos recorridos.\n Desviación típica: es el sumatorio de la raíz cuadrada del cuadrado de la diferencia de los puntos geométricos en el plano en x y en y recorridos por el paciente con respecto a los puntos deseados, dividido entre el número de puntos recorridos.\n Los índices que tendremos serán la media y la desviación típica de los puntos de cada terapia.", FontFactory.GetFont("ARIAL", 11f));
 						Paragraph paragraph = new Paragraph(chunk);
-						// In iTextSharp, alignment 1 means centred.
-						paragraph.Alignment = 1;
+						paragraph.Alignment = Element.ALIGN_CENTER;
 						Informe.Add(paragraph);
 						// Each table has four columns, so cells must be added in groups of four to
 						// keep each row aligned.
@@ -251,10 +250,9 @@ namespace Evolucion
 						// The total comes from resultados and is divided by the count of
 						// seriesOrdenadas. Both lists hold the same elements.
 						mediaMedias = sumaMedias / (float)seriesOrdenadas.Count();
-						// Font style 4 is underline in iTextSharp.
-						Chunk resumen = new Chunk(" Media: " + mediaMedias, FontFactory.GetFont("ARIAL", 12f, 4, BaseColor.Blue));
+						Chunk resumen = new Chunk(" Media: " + mediaMedias, FontFactory.GetFont("ARIAL", 12f, iTextSharp.text.Font.UNDERLINE, BaseColor.Blue));
 						Paragraph parrafoResumen = new Paragraph(resumen);
-						parrafoResumen.Alignment = 1;
+						parrafoResumen.Alignment = Element.ALIGN_CENTER;
 						Informe.Add(parrafoResumen);
 						// Back in therapy order, so the deviation table's first and last rows show the
 						// first and last therapy.
@@ -285,12 +283,12 @@ namespace Evolucion
 						Informe.Add(new Paragraph(" "));
 						Informe.Add(tablaDesviacion);
 						mediaDesviaciones = sumaDesviaciones / (float)seriesOrdenadas.Count();
-						resumen = new Chunk(" Media de desviación: " + mediaDesviaciones, FontFactory.GetFont("ARIAL", 12f, 4, BaseColor.Blue));
+						resumen = new Chunk(" Media de desviación: " + mediaDesviaciones, FontFactory.GetFont("ARIAL", 12f, iTextSharp.text.Font.UNDERLINE, BaseColor.Blue));
 						parrafoResumen = new Paragraph(resumen);
-						parrafoResumen.Alignment = 1;
+						parrafoResumen.Alignment = Element.ALIGN_CENTER;
 						Informe.Add(parrafoResumen);
 						iTextSharp.text.Image imagen = iTextSharp.text.Image.GetInstance(Ruta + prefijo + cbPaciente.SelectedValue + ".Png");
-						imagen.Alignment = 1;
+						imagen.Alignment = iTextSharp.text.Image.ALIGN_CENTER;
 						// The image is scaled to 500 points wide. For example, a 1000-point-wide
 						// image is scaled to 50 %.
 						imagen.ScalePercent(500f / imagen.Width * 100f);

@@ -271,8 +271,7 @@ namespace Evolucion
                             "y cuántas veces ha estado parado el paciente, así como la comparación de la mismas.\n El índice es el número de" +
                             " veces que el robot está parado.", FontFactory.GetFont("ARIAL", 11));
                         Paragraph ParrafoGrafico = new Paragraph(ElementoDosGrafico);
-                        // In iTextSharp an alignment of 1 means centred.
-                        ParrafoGrafico.Alignment = 1;
+                        ParrafoGrafico.Alignment = Element.ALIGN_CENTER;
                         Informe.Add(ParrafoGrafico);
                         // Four columns: 20 cells below fill one header row and four data rows.
                         PdfPTable tableTDS = new PdfPTable(4);
@@ -317,11 +316,11 @@ namespace Evolucion
                         Chunk ChunkMediaGrafico = new Chunk(" Media del Número de temblores: " + media,
                         FontFactory.GetFont("ARIAL", 12, iTextSharp.text.Font.UNDERLINE, BaseColor.Blue));
                         Paragraph ParagMediaGrafico = new Paragraph(ChunkMediaGrafico);
-                        ParagMediaGrafico.Alignment = 1;
+                        ParagMediaGrafico.Alignment = Element.ALIGN_CENTER;
                         Informe.Add(ParagMediaGrafico);
 
                         iTextSharp.text.Image GraficoUno = iTextSharp.text.Image.GetInstance(Ruta + NombreArchivo + cbPaciente.SelectedValue + ".Png");
-                        GraficoUno.Alignment = 1;
+                        GraficoUno.Alignment = iTextSharp.text.Image.ALIGN_CENTER;
                         // Scales the image to a width of 500 points. Example: an image 1000 units
                         // wide is scaled to 50 %.
                         GraficoUno.ScalePercent((500f / GraficoUno.Width) * 100);

@@ -382,8 +382,7 @@ namespace Evolucion
                             "\nLos índices son porcentajes de simetría(%).", iTextSharp.text.FontFactory.GetFont("ARIAL", 11));
 
                         iTextSharp.text.Paragraph paragraphRutasVyA = new iTextSharp.text.Paragraph(ChunkRutasVyA);
-                        // An alignment value of 1 centres the element in iTextSharp.
-                        paragraphRutasVyA.Alignment = 1;
+                        paragraphRutasVyA.Alignment = Element.ALIGN_CENTER;
 
                         Informe.Add(paragraphRutasVyA);
                         //INFORME MAGNITUD DE ERROR
@@ -438,7 +437,7 @@ namespace Evolucion
 
 
                         iTextSharp.text.Paragraph paragraphSimilitud = new iTextSharp.text.Paragraph(ChunkMdErrAngular);
-                        paragraphSimilitud.Alignment = 1;
+                        paragraphSimilitud.Alignment = Element.ALIGN_CENTER;
                         Informe.Add(paragraphSimilitud);
 
                         //INFORME ANGULO DE ERROR
@@ -477,14 +476,14 @@ namespace Evolucion
 
 
                         paragraphSimilitud = new iTextSharp.text.Paragraph(ChunkMdErrAngular);
-                        paragraphSimilitud.Alignment = 1;
+                        paragraphSimilitud.Alignment = Element.ALIGN_CENTER;
 
                         Informe.Add(paragraphSimilitud);
 
                         //Crear elemento imagen y lo añadimos al documento
 
                         iTextSharp.text.Image GraficaVA = iTextSharp.text.Image.GetInstance(Ruta + nombreGraficoVA + cbPaciente.SelectedValue + ".Png");
-                        GraficaVA.Alignment = 1;
+                        GraficaVA.Alignment = iTextSharp.text.Image.ALIGN_CENTER;
                         // The chart image is scaled so that its width is 500 points in the PDF.
                         // For example, an 800-pixel-wide image is set to 62.5 percent.
                         GraficaVA.ScalePercent((500f / GraficaVA.Width) * 100);

@@ -1081,12 +1081,12 @@ namespace Test
 			return false;
 		}
 		/// <summary>
-		/// Everything from y = 240 down counts as menu area, so taps there never move or order
+		/// Everything from LugarMenuY (y = 240) down counts as menu area, so taps there never move or order
 		/// groups.
 		/// </summary>
 		private bool EstaEnMenu(int posx, int posy)
 		{
-			if(posy >= 240)
+			if(posy >= def.LugarMenuY)
 			return true;
 			return false;
 		}
