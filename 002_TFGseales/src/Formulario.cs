@@ -147,17 +147,8 @@ namespace TFG_señales
 			}
 			catch (System.Exception ex)
 			{
-				MessageBox.Show(string.Concat(new object[]
-				{
-					"Error debido a",
-					ex.Message,
-					"\r\n error debido a",
-					ex.Source,
-					"\r\n error debido a",
-					ex.StackTrace,
-					"\r\n error debido a",
-					ex.InnerException
-				}));
+				MessageBox.Show("Error debido a" + ex.Message + "\r\n error debido a" + ex.Source
+					+ "\r\n error debido a" + ex.StackTrace + "\r\n error debido a" + ex.InnerException);
 			}
 		}
 

@@ -1,19 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
-using System.Data.Common;
-using System.Data.Linq;
-using System.Data.Linq.Mapping;
-using System.Data.SqlClient;
-using System.Diagnostics;
-using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Linq.Expressions;
-using System.Runtime.CompilerServices;
-using System.Runtime.Versioning;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using iTextSharp.text;
@@ -23,7 +13,7 @@ namespace Evolucion
 {
 	public static partial class Metodos
 	{
-		public static void graficaMedia(bool GenerarGrafico, Document Informe, int ValorTipoTerapia, ComboBox cbPaciente, ComboBox CbRangoTerapiaSuperior, ComboBox cbRangoTerapiaInferior, System.Windows.Forms.DataVisualization.Charting.Chart GrafTrayectoria, bbddDataContext bd, string Ruta)
+		public static void graficaMedia(bool GenerarGrafico, Document Informe, int ValorTipoTerapia, ComboBox cbPaciente, ComboBox CbRangoTerapiaSuperior, ComboBox cbRangoTerapiaInferior, Chart GrafTrayectoria, bbddDataContext bd, string Ruta)
 		{
 			try
 			{
@@ -38,10 +28,10 @@ namespace Evolucion
 				// limits are read too. Rows are sorted by IdMuestra in the database, then
 				// re-sorted in memory by IdTerapia, because the loop expects each therapy's rows
 				// to arrive together.
-				var muestras = (from h in bd.Muestra.Join(bd.TerapiaBM, (Muestra consulta) => consulta.IdTerapia, (TerapiaBM Terapia) => Terapia.IdTerapia, (Muestra consulta, TerapiaBM Terapia) => new
+				var muestras = (from h in bd.Muestra.Join(bd.TerapiaBM, consulta => consulta.IdTerapia, Terapia => Terapia.IdTerapia, (consulta, Terapia) => new
 					{
-						consulta = consulta,
-						Terapia = Terapia
+						consulta,
+						Terapia
 					})
 					where h.Terapia.IdPaciente == int.Parse(idPacienteSeleccionado) && h.Terapia.IdTerapia >= int.Parse(rangoInferior) && h.Terapia.IdTerapia <= int.Parse(rangoSuperior) && h.Terapia.TipoTerapia == tipoTerapia
 					orderby h.consulta.IdMuestra
@@ -69,12 +59,12 @@ namespace Evolucion
 				// the same origin.
 				float minPosicionX = (float)muestras.Min(x => x.PosicionX).Value;
 				float escalaX = 1f;
-				float minDeseadoX = muestras.Min((x) => (float)x.PuntoDeseadoX.Value);
-				float maxDeseadoX = muestras.Max((x) => (float)x.PuntoDeseadoX.Value);
+				float minDeseadoX = muestras.Min(x => (float)x.PuntoDeseadoX.Value);
+				float maxDeseadoX = muestras.Max(x => (float)x.PuntoDeseadoX.Value);
 				float puntoX = 0f;
 				float minPosicionY = (float)muestras.Min(x => x.PosicionY).Value;
-				float maxDeseadoY = muestras.Max((x) => (float)x.PuntoDeseadoY.Value);
-				float minDeseadoY = muestras.Min((x) => (float)x.PuntoDeseadoY.Value);
+				float maxDeseadoY = muestras.Max(x => (float)x.PuntoDeseadoY.Value);
+				float minDeseadoY = muestras.Min(x => (float)x.PuntoDeseadoY.Value);
 				float escalaY = 1f;
 				float puntoY = 0f;
 				int contador = 0;
@@ -113,13 +103,11 @@ namespace Evolucion
 								puntoX = minPosicionX + escalaX * (float.Parse(muestra.PuntoDeseadoX.ToString()) - minDeseadoX);
 								puntoY = minPosicionY + escalaY * (float.Parse(muestra.PuntoDeseadoY.ToString()) - minDeseadoY);
 							}
-							float objetivoX = puntoX;
-							float objetivoY = puntoY;
 							// This is the Euclidean distance between the reached point and the
 							// mapped target, in the same units as the positions.
-							distancia = (float)Math.Sqrt(Math.Pow(posicionX - objetivoX, 2.0) + Math.Pow(posicionY - objetivoY, 2.0));
+							distancia = (float)Math.Sqrt(Math.Pow(posicionX - puntoX, 2.0) + Math.Pow(posicionY - puntoY, 2.0));
 							sumaDistancias += distancia;
-							distancias.Add((double)distancia);
+							distancias.Add(distancia);
 							contador++;
 						}
 						else
@@ -129,8 +117,7 @@ namespace Evolucion
 							// are dropped.
 							if (contador > 2500)
 							{
-								media = 0f;
-								media = sumaDistancias / (float)contador;
+								media = sumaDistancias / contador;
 								sumaDistancias = 0f;
 								sumaCuadrados = 0f;
 								// The mean has to be known before the squared deviations can be
@@ -141,7 +128,7 @@ namespace Evolucion
 								}
 								// Dividing by n - 1 gives the sample standard deviation. Because
 								// contador is above 2500 here, this never divides by zero.
-								desviacion = (float)Math.Sqrt(sumaCuadrados / (float)(contador - 1));
+								desviacion = (float)Math.Sqrt(sumaCuadrados / (contador - 1));
 								resultados.Add(new Series
 								{
 									Media = media,
@@ -161,8 +148,7 @@ namespace Evolucion
 					}
 					muestrasLeidas++;
 				}
-				List<Series> seriesOrdenadas = (from u in resultados.OrderBy((Series u) => u.Terapia)
-					select u).ToList();
+				List<Series> seriesOrdenadas = resultados.OrderBy(u => u.Terapia).ToList();
 				if (seriesOrdenadas.Any())
 				{
 					GrafTrayectoria.ChartAreas.Clear();
@@ -236,27 +222,27 @@ namespace Evolucion
 						tablaMedia.AddCell(seriesOrdenadas.Last().Fecha);
 						// After sorting by Media, Last and First are the therapies with the
 						// largest and smallest mean.
-						seriesOrdenadas.Sort((Series x, Series y) => x.Media.CompareTo(y.Media));
+						seriesOrdenadas.Sort((x, y) => x.Media.CompareTo(y.Media));
 						tablaMedia.AddCell("Máximo");
-						tablaMedia.AddCell(seriesOrdenadas.Max((Series x) => x.Media).ToString());
+						tablaMedia.AddCell(seriesOrdenadas.Max(x => x.Media).ToString());
 						tablaMedia.AddCell(seriesOrdenadas.Last().Terapia.ToString());
 						tablaMedia.AddCell(seriesOrdenadas.Last().Fecha);
 						tablaMedia.AddCell("Mínimo");
-						tablaMedia.AddCell(seriesOrdenadas.Min((Series x) => x.Media).ToString());
+						tablaMedia.AddCell(seriesOrdenadas.Min(x => x.Media).ToString());
 						tablaMedia.AddCell(seriesOrdenadas.First().Terapia.ToString());
 						tablaMedia.AddCell(seriesOrdenadas.First().Fecha);
 						Informe.Add(new Paragraph(" "));
 						Informe.Add(tablaMedia);
 						// The total comes from resultados and is divided by the count of
 						// seriesOrdenadas. Both lists hold the same elements.
-						mediaMedias = sumaMedias / (float)seriesOrdenadas.Count();
+						mediaMedias = sumaMedias / seriesOrdenadas.Count();
 						Chunk resumen = new Chunk(" Media: " + mediaMedias, FontFactory.GetFont("ARIAL", 12f, iTextSharp.text.Font.UNDERLINE, BaseColor.Blue));
 						Paragraph parrafoResumen = new Paragraph(resumen);
 						parrafoResumen.Alignment = Element.ALIGN_CENTER;
 						Informe.Add(parrafoResumen);
 						// Back in therapy order, so the deviation table's first and last rows show the
 						// first and last therapy.
-						seriesOrdenadas = seriesOrdenadas.OrderBy((Series u) => u.Terapia).ToList();
+						seriesOrdenadas = seriesOrdenadas.OrderBy(u => u.Terapia).ToList();
 						tablaDesviacion.AddCell("Valor");
 						tablaDesviacion.AddCell("Desviación");
 						tablaDesviacion.AddCell("Número de terapía");
@@ -271,18 +257,18 @@ namespace Evolucion
 						tablaDesviacion.AddCell(seriesOrdenadas.Last().Fecha);
 						// This second in-place sort, by Desviacion, makes Last and First the
 						// therapies with the largest and smallest deviation.
-						seriesOrdenadas.Sort((Series x, Series y) => x.Desviacion.CompareTo(y.Desviacion));
+						seriesOrdenadas.Sort((x, y) => x.Desviacion.CompareTo(y.Desviacion));
 						tablaDesviacion.AddCell("Máximo");
-						tablaDesviacion.AddCell(seriesOrdenadas.Max((Series x) => x.Desviacion).ToString());
+						tablaDesviacion.AddCell(seriesOrdenadas.Max(x => x.Desviacion).ToString());
 						tablaDesviacion.AddCell(seriesOrdenadas.Last().Terapia.ToString());
 						tablaDesviacion.AddCell(seriesOrdenadas.Last().Fecha);
 						tablaDesviacion.AddCell("Mínimo");
-						tablaDesviacion.AddCell(seriesOrdenadas.Min((Series x) => x.Desviacion).ToString());
+						tablaDesviacion.AddCell(seriesOrdenadas.Min(x => x.Desviacion).ToString());
 						tablaDesviacion.AddCell(seriesOrdenadas.First().Terapia.ToString());
 						tablaDesviacion.AddCell(seriesOrdenadas.First().Fecha);
 						Informe.Add(new Paragraph(" "));
 						Informe.Add(tablaDesviacion);
-						mediaDesviaciones = sumaDesviaciones / (float)seriesOrdenadas.Count();
+						mediaDesviaciones = sumaDesviaciones / seriesOrdenadas.Count();
 						resumen = new Chunk(" Media de desviación: " + mediaDesviaciones, FontFactory.GetFont("ARIAL", 12f, iTextSharp.text.Font.UNDERLINE, BaseColor.Blue));
 						parrafoResumen = new Paragraph(resumen);
 						parrafoResumen.Alignment = Element.ALIGN_CENTER;
