@@ -31,7 +31,6 @@ namespace Test
 		private string usuario;
         public bool autoAtaque;
 		private bool verZona;
-		private string nombreMapa="";
 		private HButtons botones;
 		
 		public Evolucion(ManejadorGrafico r, string u)
@@ -517,7 +516,6 @@ namespace Test
 		ManejadorGrupoClase tmp;
 		bool ok;
 		int i;
-		Exception ex;
 		ManejadorGrupoClase gr2;
 		IDictionaryEnumerator enumSel;
 		int contador;
@@ -616,9 +614,8 @@ namespace Test
 											manejadorGrafico.GrupoClase=tmp.Grupo;
 										}
 									}
-								}catch(Exception ex2)
+								}catch(Exception)
 								{
-									ex=ex2;
 								}
 							}
 							if(ok) manejadorSonido.Tocar("seleccionar");		
@@ -659,9 +656,8 @@ namespace Test
 											}
 										}
 									}
-								}catch(Exception ex2)
+								}catch(Exception)
 								{
-									ex=ex2;
 								}
 							}
 						}
@@ -939,23 +935,6 @@ namespace Test
 			ManejadorGrupoClase tmp2 = null;
 			ManejadorNido nido;
 			int i = 0;
-			string nombrePrototipo="";
-			if (nombreMapa.Equals("MapaPez"))
-			{
-				nombrePrototipo = "moldePez";
-			}
-			if (nombreMapa.Equals("MapaAnfibio"))
-			{
-				nombrePrototipo = "moldeAnfibio";
-			}
-			if (nombreMapa.Equals("MapaReptil"))
-			{
-				nombrePrototipo = "moldeReptil";
-			}
-			if (nombreMapa.Equals("MapaAve"))
-			{
-				nombrePrototipo = "moldeAve";
-			}
 	
 			ManejadorDatos datos = new ManejadorDatos(usuario, true);
 			datos.CargadorJuego2();
@@ -1081,8 +1060,8 @@ namespace Test
 			return false;
 		}
 		/// <summary>
-		/// Everything from LugarMenuY (y = 240) down counts as menu area, so taps there never move or order
-		/// groups.
+		/// Everything from LugarMenuY (y = 240) down counts as menu area, so taps there never move
+		/// or order groups.
 		/// </summary>
 		private bool EstaEnMenu(int posx, int posy)
 		{

@@ -211,7 +211,6 @@ namespace Test
                 Evolucion juego = new Evolucion(gui, ListaUsuarios.SelectedItem.ToString());
                 ThreadStart threadDelegate = new ThreadStart(juego.Run);
                 Thread newThread = new Thread(threadDelegate);
-                int asd = newThread.ManagedThreadId;
                 // The form is hidden before the game thread starts, and gui.Run then runs on this
                 // UI thread while juego.Run runs on its own thread.
                 this.Hide();
@@ -239,7 +238,6 @@ namespace Test
                 // Any failure while loading or reading the file lands in the empty catch and
                 // leaves the list with whatever was added before it, possibly nothing.
                 documento.Load("Almacenamiento integrado/Evolucion/Juego.xml");
-                System.Xml.XmlNode nodo = documento.SelectSingleNode("Usuario");
                 System.Xml.XmlNodeList usuarios = documento.GetElementsByTagName("Usuario");
 
                 foreach (System.Xml.XmlNode user in usuarios)

@@ -168,7 +168,7 @@ namespace Test
                         }
                     }
                 }
-                catch (Exception exc)
+                catch (Exception)
                 {
 
                 }
@@ -205,10 +205,8 @@ namespace Test
 
             try
             {
-                Assembly executingAssembly = Assembly.GetExecutingAssembly();
                 docu.Load(archivo);
 
-                XmlNode xn = docu.SelectSingleNode("Evolucion");
                 XmlNodeList fil = docu.GetElementsByTagName("Usuario");
 
                 foreach (XmlNode fi in fil)
@@ -420,7 +418,7 @@ namespace Test
                     }
                 }
             }
-            catch (Exception exc) { }
+            catch (Exception) { }
         }
         /// <summary>
         /// Resolves fileName against the folder of the running assembly's CodeBase.

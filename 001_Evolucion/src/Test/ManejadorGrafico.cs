@@ -240,16 +240,15 @@ namespace Test
                 {
                     foreach (Nido nn in nidos)
                     {
-                        Nido nn2 = nn as Nido;
                         //Si el nido va a estar en la pantalla lo dibujamos
-                        if (nn2.PosicionX - mapa.Bg.FocusRectangle.X > -10 && nn2.PosicionX - mapa.Bg.FocusRectangle.X <= def.TamanoPantallaX + 10
-                            && nn2.PosicionY - mapa.Bg.FocusRectangle.Y >= -10 && nn2.PosicionY - mapa.Bg.FocusRectangle.Y <= def.TamanoPantallaY + 10)
+                        if (nn.PosicionX - mapa.Bg.FocusRectangle.X > -10 && nn.PosicionX - mapa.Bg.FocusRectangle.X <= def.TamanoPantallaX + 10
+                            && nn.PosicionY - mapa.Bg.FocusRectangle.Y >= -10 && nn.PosicionY - mapa.Bg.FocusRectangle.Y <= def.TamanoPantallaY + 10)
                         {
-                            nn2.Grafica.Draw(g);
+                            nn.Grafica.Draw(g);
                         }
                     }
                 }
-                catch (Exception e1 )
+                catch (Exception)
                 {
                     MessageBox.Show("1");
                 };
@@ -257,10 +256,8 @@ namespace Test
                 //Recorremos animales y los dibujamos.
                 try
                 {
-                    foreach (GrupoClase aux in grupoAnimales)
+                    foreach (GrupoClase af in grupoAnimales)
                     {
-                        GrupoClase af = aux as GrupoClase;
-
                         //Si el grupo va a estar en la pantalla lo dibujamos
                         if (af.PosicionX - mapa.Bg.FocusRectangle.X >= -10 && af.PosicionX - mapa.Bg.FocusRectangle.X <= def.TamanoPantallaX + 10
                             && af.PosicionY - mapa.Bg.FocusRectangle.Y >= -10 && af.PosicionY - mapa.Bg.FocusRectangle.Y <= def.TamanoPantallaY + 10)
@@ -269,7 +266,7 @@ namespace Test
                         }
                     }
                 }
-                catch (Exception e1)
+                catch (Exception)
                 {
                     MessageBox.Show("2");
                 };
@@ -701,91 +698,16 @@ namespace Test
                             else
                             {
                                 mapa.Menu.Draw(g, 1);
-                                string nombre1 = "";
-                                string nombre2 = "";
-                                string nombre3 = "";
-                                string nombre4 = "";
-                                // These texts are set but never drawn, so this branch only draws
-                                // the default menu.
-                                if (mapa.Nombre.Equals("MapaPez"))
-                                {
-                                    nombre1 = "prueba linea 1";
-                                    nombre2 = "prueba linea 2";
-                                    nombre3 = "prueba linea 3";
-                                    nombre4 = "prueba linea 4";
-
-                                }
-                                else if (mapa.Nombre.Equals("MapaAnfibio"))
-                                {
-                                    nombre1 = "prueba linea 1";
-                                    nombre2 = "prueba linea 2";
-                                    nombre3 = "prueba linea 3";
-                                    nombre4 = "prueba linea 4";
-
-                                }
-                                else if (mapa.Nombre.Equals("MapaReptil"))
-                                {
-                                    nombre1 = "prueba linea 1";
-                                    nombre2 = "prueba linea 2";
-                                    nombre3 = "prueba linea 3";
-                                    nombre4 = "prueba linea 4";
-
-                                }
-                                else if (mapa.Nombre.Equals("MapaAve"))
-                                {
-                                    nombre1 = "prueba linea 1";
-                                    nombre2 = "prueba linea 2";
-                                    nombre3 = "prueba linea 3";
-                                    nombre4 = "prueba linea 4";
-
-                                }
-
                             }
 
                         }
                         else
                         {
                             mapa.Menu.Draw(g, 1);
-                            string nombre1 = "";
-                            string nombre2 = "";
-                            string nombre3 = "";
-                            string nombre4 = "";
-                            if (mapa.Nombre.Equals("MapaPez"))
-                            {
-                                nombre1 = "prueba linea 1";
-                                nombre2 = "prueba linea 2";
-                                nombre3 = "prueba linea 3";
-                                nombre4 = "prueba linea 4";
-
-                            }
-                            else if (mapa.Nombre.Equals("MapaAnfibio"))
-                            {
-                                nombre1 = "prueba linea 1";
-                                nombre2 = "prueba linea 2";
-                                nombre3 = "prueba linea 3";
-                                nombre4 = "prueba linea 4";
-
-                            }
-                            else if (mapa.Nombre.Equals("MapaReptil"))
-                            {
-                                nombre1 = "prueba linea 1";
-                                nombre2 = "prueba linea 2";
-                                nombre3 = "prueba linea 3";
-                                nombre4 = "prueba linea 4";
-
-                            }
-                            else if (mapa.Nombre.Equals("MapaAve"))
-                            {
-                                nombre1 = "prueba linea 1";
-                                nombre2 = "prueba linea 2";
-                                nombre3 = "prueba linea 3";
-                                nombre4 = "prueba linea 4";
-
-                            }
                         }
                     }
                 }
-                catch (Exception e1)
+                catch (Exception)
                 {
                     MessageBox.Show("3");
                 };
@@ -809,20 +731,17 @@ namespace Test
                    
                     foreach (Nido nn in nidos)
                     {
-                        Nido nn2 = nn as Nido;
                         // Map coordinates are reduced to minimap pixels by integer division by
                         // FactorMapaMiniMap. For example, x = 450 with a factor of 10 becomes 45
                         // plus LugarMiniMapX. Nests are drawn without a bounds check, unlike the
                         // groups below.
-                        g.DrawRectangle(Pens.White, new Rectangle(def.LugarMiniMapX + nn2.PosicionX / def.FactorMapaMiniMap, def.LugarMiniMapY + nn2.PosicionY / def.FactorMapaMiniMap,  1, 1));
+                        g.DrawRectangle(Pens.White, new Rectangle(def.LugarMiniMapX + nn.PosicionX / def.FactorMapaMiniMap, def.LugarMiniMapY + nn.PosicionY / def.FactorMapaMiniMap,  1, 1));
                        
                     }
 
                     //Recorremos animales y el minimapa, si quieres saber donde estan tus, mira el minimapa no esta de adorno!
-                    foreach (GrupoClase aux in grupoAnimales)
+                    foreach (GrupoClase gc in grupoAnimales)
                     {
-                        GrupoClase gc = aux as GrupoClase;
-                        
                         //Comprobamos si esta peleando para pintarlo diferente
 
                         Color cc;
@@ -852,7 +771,7 @@ namespace Test
                     //Toplimit, X- bottomlimit, X+ leftlimit, Y- rightlimit, Y+ 
                     g.DrawRectangle(Pens.Yellow, new Rectangle(def.LugarMiniMapX + mapa.Bg.FocusRectangle.X / def.FactorMapaMiniMap, def.LugarMiniMapY + mapa.Bg.FocusRectangle.Y / def.FactorMapaMiniMap, def.TamanoFocoMiniMapX, def.TamanoFocoMiniMapY));
                 }
-                catch (Exception e1)
+                catch (Exception)
                 {
                     MessageBox.Show("4");
                 };

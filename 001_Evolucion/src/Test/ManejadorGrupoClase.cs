@@ -31,7 +31,6 @@ namespace Test
          private ArrayList amigosAlAyuda;
          Definiciones def; //definiciones usadas en el juego
          private bool haevolucionado;
-         private MiTimer miReloj;
 
          //************************    Para Manejo de Grupos
          public ManejadorGrupoClase()
@@ -157,7 +156,6 @@ namespace Test
                                         {
                                             Random ra3 = new Random(Environment.TickCount + idMGC);
                                             int at = ra3.Next(10000, 15000);
-                                            IA ia = new IA(this);
                                             timerMoverIA = new System.Threading.Timer(timerDelegateMoverIA, null, at, at);
                                             if (!(grupo.Cantidad > 0))
                                             {
@@ -499,7 +497,7 @@ namespace Test
                                             mover = true; //resistencia
                                         }
                                     }
-                                    catch (Exception e)
+                                    catch (Exception)
                                     {
                                         atacar = false;
                                         enemigo = null;
@@ -529,7 +527,7 @@ namespace Test
                                             mover = true; //resistencia
                                         }
                                     }
-                                    catch (Exception e)
+                                    catch (Exception)
                                     {
                                         enemigo = null;
                                         grupo.Moviendose = false;
@@ -564,7 +562,7 @@ namespace Test
                                             mover = true; //resistencia
                                         }
                                     }
-                                    catch (Exception e)
+                                    catch (Exception)
                                     {
                                         atacado = false;
                                         enemigo = null;
@@ -628,7 +626,7 @@ namespace Test
                                 }
                             }
                         }
-                        catch (Exception e)
+                        catch (Exception)
                         {
                             if (timerMortalidad != null) timerMortalidad.Dispose();
                             if (timerAtacar != null) timerAtacar.Dispose();
