@@ -160,8 +160,8 @@ namespace Evolucion
                     }
 
                     //cargamos los combobox
-                    CbRangoTerapiaSuperior.DataSource = rangoTerapiaInferior;
-                    cbRangoTerapiaInferior.DataSource = rangoTerapiaSuperior;
+                    CbRangoTerapiaSuperior.DataSource = rangoTerapiaSuperior;
+                    cbRangoTerapiaInferior.DataSource = rangoTerapiaInferior;
 
 
         }

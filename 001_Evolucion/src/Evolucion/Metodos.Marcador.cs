@@ -16,8 +16,6 @@ namespace Evolucion
     /// </summary>
     public static partial class Metodos
     {
-        #region mejorado semiorganizado
-
         /// <summary>
         /// Plots one patient's scores for one therapy type over a range of sessions. When
         /// GenerarGrafico is true, it also writes the explanation, key-value table, average and
@@ -175,6 +173,5 @@ namespace Evolucion
             }
 
         }
-        #endregion
     }
 }
