@@ -265,9 +265,9 @@ namespace Evolucion
 
                         //Texto explicativo del pdf
                         Chunk p1 = new Chunk("En el análisis estadístico de una serie temporal y en el procesamiento de la señal, la simetría direccional es una medida estadística de rendimiento de un modelo para predecir el cambio, positivo o negativo, de una serie temporal de un período de tiempo al siguiente. \nEl índice de la simetría direccionales es el porcentaje de simetría direccional(%).", FontFactory.GetFont("ARIAL", 11));
-                        Paragraph batutas = new Paragraph(p1);
-                        batutas.Alignment = Element.ALIGN_CENTER;
-                        Informe.Add(batutas);
+                        Paragraph parrafop1 = new Paragraph(p1);
+                        parrafop1.Alignment = Element.ALIGN_CENTER;
+                        Informe.Add(parrafop1);
 
                         //primera tabla del pdf donde tiene los datos de la posición x de las cordenadas
                         PdfPTable Tabla2x = new PdfPTable(4);

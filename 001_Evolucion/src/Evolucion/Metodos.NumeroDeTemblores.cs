@@ -65,7 +65,7 @@ namespace Evolucion
                 // point throws, and the catch below reports it.
                 float
                    Px0ref = (float)ListaTemblorPaciente.Min(x => x.PosicionX), //Punto (0,0) de la referencia del paciente en X
-                   pxlot = (float)1,
+                   pxlot = 1,
                    MinDeseadoX = ListaTemblorPaciente.Min(x => (float)x.PuntoDeseadoX.Value),
                    MaxDeseadoX = ListaTemblorPaciente.Max(x => (float)x.PuntoDeseadoX.Value),
                    Px0obj = 0,
