@@ -426,8 +426,8 @@ namespace Test
         private string GetFullPath(string fileName)
         {
             Assembly executingAssembly = Assembly.GetExecutingAssembly();
-            string directoyName = Path.GetDirectoryName(executingAssembly.GetName().CodeBase);
-            return Path.Combine(directoyName, fileName);
+            string directoryName = Path.GetDirectoryName(executingAssembly.GetName().CodeBase);
+            return Path.Combine(directoryName, fileName);
         }
 
         #region Accessors
