@@ -127,7 +127,6 @@ namespace Test
 				}
 				if(tmp.IdMGC == manejadorDatos.GruposClase[j].id)
 				{
-					tmp = (ManejadorGrupoClase)(tablaManejadoresId[ids_tablaManejadores[manejadorDatos.GruposClase[j].id]]);
 					grupo = new GrupoClase(manejadorDatos.GruposClase[j].tipo, manejadorDatos.GruposClase[j].cantidad, manejadorDatos.GruposClase[j].posX, manejadorDatos.GruposClase[j].posY, manejadorDatos.GruposClase[j].equipo, manejadorGrafico.Mapa);
 					tmp.Grupo = grupo;
 					tmp.Grupo.IdGrupoClase = manejadorDatos.GruposClase[j].id;
@@ -961,7 +960,6 @@ namespace Test
 				if(tmp.IdMGC == datos.GruposClase[j].id)
 				{
 					// crear grupo y asignar manejador
-					tmp = (ManejadorGrupoClase)(tablaManejadoresId[ids_tablaManejadores[datos.GruposClase[j].id]]);
 					tmpg = new GrupoClase(datos.GruposClase[j].tipo, datos.GruposClase[j].cantidad, datos.GruposClase[j].posX, datos.GruposClase[j].posY, datos.GruposClase[j].equipo, manejadorGrafico.Mapa);
 					tmp.Grupo = tmpg;
 					tmp.Grupo.IdGrupoClase = datos.GruposClase[j].id;
